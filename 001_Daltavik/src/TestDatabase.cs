@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class TestDatabase : MonoBehaviour 
+{
+	void Start () {
+		// Opens the game database so the random card test below can read from it.
+		DataService ds = new DataService("gamedata.db");
+	}
+	void OnGUI() {
+
+		if( GUI.Button(new Rect(0,100,200,60),"Test Get Card") ) {
+			Dictionary<string,int> datam = new Dictionary<string, int>();
+			// Draws 10000 cards to log how often each unit prefab comes up.
+			for(int i=0;i<10000;i++){
+				GameUtils.GetCardData data = GameUtils.GetCardByRandom(3);
+				if(!datam.ContainsKey(data.unit.prefab)) {
+					datam[data.unit.prefab] =0;
+				}
+				datam[data.unit.prefab] += 1;
+			}
+
+			foreach(KeyValuePair<string,int> data in datam) {
+				Debug.Log(data.Key + ":" + data.Value);
+			}
+		}
+	}
+}
