@@ -3,7 +3,6 @@ using System;
 using UniRx;
 using System.Linq;
 using System.Linq.Expressions;
-using SimpleJSON;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Daltavik.Story;
+using Daltavik.Data;
+using Daltavik.Database.Schema;
 
 /// <summary>
 /// Holds the story file and the scene to go to after it, read by the story scene on start and on
@@ -38,4 +40,22 @@ public class GameDataManager : SingletonMonoBehavibour<GameDataManager> {
 	/// 解放された問題のID
 	/// </summary>
 	public List<int> liberatedQuestions = new List<int>() { QuestionData.GetInstance().GetFirstQuestionID()};
+
+	public enum BattleStatus { None, Win, Lose }
+	/// <summary>
+	/// 選択したクエスト
+	/// </summary>
+	[HideInInspector]public MstQuest quest;
+	/// <summary>
+	/// タイトルに戻った時にクエスト選択を開く
+	/// </summary>
+	[HideInInspector]public bool showQuestSelectd;
+	/// <summary>
+	/// 直前のバトルの結果
+	/// </summary>
+	[HideInInspector]public BattleStatus previousBattleStatus = BattleStatus.None;
+
+	public bool IsSameQuest(StageQuestData data) {
+		return quest != null && quest.stage_id == data.stageId && quest.quest_id == data.questId;
+	}
 }

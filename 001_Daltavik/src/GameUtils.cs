@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Linq;
 using Daltavik.Database.Schema;
-using Daltavik.Database.Query;
-using Daltavik.Database.Data;
 
 public class GameUtils {
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using SQLite4Unity3d;
 using Daltavik.Database.Schema;
 
-public class MultipleDeckManager: SingletonMonoBehavibour<MultipleDeckManager>
+public partial class MultipleDeckManager: SingletonMonoBehavibour<MultipleDeckManager>
 {
 	public int index = 1;
 	public int maxIndex = 5;
@@ -22,6 +22,9 @@ public class MultipleDeckManager: SingletonMonoBehavibour<MultipleDeckManager>
 		// Wraps from maxIndex back to 1, so with 5 slots the sequence is 1,2,3,4,5,1.
 		if (index > maxIndex) index = 1;
 		PlayerPrefs.SetInt (DECK_INDEX_KEY, index);
+		// Forces a notify even though the value did not change, so listeners always hear of the
+		// switch.
+		updateFlow.SetValueAndForceNotify(updateFlow.Value);
 		return index;
 	}
 }

@@ -53,20 +53,10 @@ public class PurchasingView : MonoBehaviour {
 	}
 	
 	void Save(string json){
-		var path = System.IO.Path.Combine (Application.persistentDataPath, "save.json");
-		var after = Crypt.Encrypt (json);
-		var after2 = Crypt.XORIt (Application.bundleIdentifier, after);
-		System.IO.File.WriteAllText (path, after2);
+		PurchasingManager.SaveReceipt (json);
 	}
 	
 	string Load(){
-		var path = System.IO.Path.Combine (Application.persistentDataPath, "save.json");
-		if (!System.IO.File.Exists (path)) {
-			return null;
-		}
-		var json = System.IO.File.ReadAllText (path);
-		json = Crypt.XORIt (Application.bundleIdentifier, json);
-		json = Crypt.Decrypt (json);
-		return json;
+		return PurchasingManager.LoadReceipt ();
 	}
 }

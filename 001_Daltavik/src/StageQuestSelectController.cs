@@ -1,10 +1,7 @@
 using UnityEngine;
-using TransformExtensionForLinq;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Daltavik.Data;
-using Settings;
-using AssetBundles;
 using UniRx;
 
 /// <summary>

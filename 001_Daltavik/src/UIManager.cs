@@ -207,7 +207,7 @@ public class UIManager : MonoBehaviour
         }
         overlay = transform.gameObject;
     }
-    public void ShowDialog(string text, Action callback)
+    public void ShowDialog(string text, Action callback = null)
     {
         var transform = overlayRoot.transform.FindChild("Dialog");
         transform.gameObject.SetActive(true);

@@ -1,0 +1,23 @@
+// The player: does Unity's part for the game's scripts. It boots the game, then reads one command a line from
+// standard input until `quit` or the end of input.
+using System;
+
+namespace Player
+{
+	static class Program
+	{
+		static int Main(string[] args)
+		{
+			Game.Boot();
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (!Commands.Run(line))
+				{
+					break;
+				}
+			}
+			return 0;
+		}
+	}
+}

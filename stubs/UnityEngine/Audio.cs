@@ -1,0 +1,45 @@
+// Stand-in for UnityEngine (engine, audio): AudioSource and AudioClip, no sound, plays printed, for running the scripts without Unity.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public AudioClip() { }
+
+		// Stand-in: a silent clip with a name.
+		public AudioClip(string name)
+		{
+			this.name = name;
+		}
+	}
+
+	// Each play prints "[sound] play <clip>", each stop of a playing source "[sound] stop <clip>".
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+
+		bool playing;
+
+		public bool isPlaying { get { return playing; } }
+
+		static string Name(AudioClip c)
+		{
+			return c != null ? c.name : "(none)";
+		}
+
+		public void Play()
+		{
+			playing = true;
+			Engine.Print("[sound] play " + Name(clip));
+		}
+
+		public void Stop()
+		{
+			if (playing) {
+				Engine.Print("[sound] stop " + Name(clip));
+			}
+			playing = false;
+		}
+	}
+}
