@@ -46,6 +46,20 @@ namespace Player
 			return b;
 		}
 
+		/// <summary>
+		/// A dialog overlay with its text and OK and cancel buttons; the end of its hide animation closes it.
+		/// </summary>
+		public static DialogOverlayComponent Dialog(string name, GameObject overlays)
+		{
+			var o = Node(name, overlays, false);
+			var d = o.AddComponent<DialogOverlayComponent>();
+			o.AddComponent<Animator>().AddEvent("hide", 0.3f, "OnCloseAnimationFinish");
+			d.text = Label("Text", o);
+			Button("OK", o, d, "OnClickOK");
+			Button("Cancel", o, d, "OnClickCancel");
+			return d;
+		}
+
 		public static Button Button(string name, GameObject parent, Object target = null, string method = null, object argument = null)
 		{
 			return Button<Button>(name, parent, target, method, argument);

@@ -8,18 +8,26 @@ using Daltavik.VideoRecording;
 
 namespace Player
 {
-	public static class Game
+	public static partial class Game
 	{
 		public static void Boot()
 		{
 			Engine.Reset();
 			Engine.RegisterScene("Title", TitleScene.Build);
+			AddCard();
+			AddStory();
+			AddDebug();
 			Engine.RegisterScene("Boot", BuildBoot);
 			Engine.LoadScene("Boot");
 			Engine.Step();
 			Engine.LoadScene("Title");
 			Engine.Run(0.5f);
 		}
+
+		// Scenes, prefabs and project settings of the other scenes, each in its own file.
+		static partial void AddCard();
+		static partial void AddStory();
+		static partial void AddDebug();
 
 		/// <summary>
 		/// The object tagged GameDataManager that the game keeps across scenes.

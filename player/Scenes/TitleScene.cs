@@ -7,7 +7,7 @@ using static Player.Build;
 
 namespace Player
 {
-	public static class TitleScene
+	public static partial class TitleScene
 	{
 		public static void Build()
 		{
@@ -46,7 +46,21 @@ namespace Player
 			Button("Ranking", title, page, "OnClickRankingButton");
 			Button("Shop", title, page, "OnClickShop");
 			page.DebugButton = Button("Debug", title, page, "OnClickDebugMenu").gameObject;
+
+			AddStageQuestSelect(pages);
+			AddDeckEdit(pages, overlays);
+			AddShop(pages);
+			AddOptions(overlays);
+			AddPrompts(overlays);
+			Dialog("Dialog", overlays);
 		}
+
+		// The other pages and overlays of the scene, each in its own file.
+		static partial void AddStageQuestSelect(GameObject pages);
+		static partial void AddDeckEdit(GameObject pages, GameObject overlays);
+		static partial void AddShop(GameObject pages);
+		static partial void AddOptions(GameObject overlays);
+		static partial void AddPrompts(GameObject overlays);
 
 		static void Difficulty(GameObject title, string name, StageQuestData start, StageQuestData end)
 		{
