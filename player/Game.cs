@@ -48,6 +48,7 @@ namespace Player
 			sound.seClips = Clips(typeof(SoundManager.SEData));
 			boot.AddComponent<DoTweenInitializer>();
 			boot.AddComponent<AdvertisementsSettingsCheck>();
+			boot.AddComponent<Daltavik.Services.Ranking.DaltavikRanking>();
 		}
 
 		/// <summary>
