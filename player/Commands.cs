@@ -126,6 +126,11 @@ namespace Player
 		{
 			var s = new StringBuilder();
 			s.AppendLine("== scene " + Engine.activeScene + string.Format(CultureInfo.InvariantCulture, " (time {0:0.0})", Time.time));
+			var battle = UnityEngine.Object.FindObjectOfType<GameManager>();
+			if (battle != null)
+			{
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "battle time {0:0.0}", battle.time));
+			}
 			foreach (var root in Engine.SceneObjects().Where(o => o.transform.parent == null && o.activeInHierarchy))
 			{
 				Print(s, root.transform, root.name);

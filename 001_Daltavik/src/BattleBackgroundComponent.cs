@@ -6,7 +6,7 @@ public class BattleBackgroundComponent : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GameDataManager gdm = FindObjectOfType<GameDataManager> ();
-		if(gdm == null){
+		if(gdm == null || gdm.quest == null){
 			return;
 		}
 

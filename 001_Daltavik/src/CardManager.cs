@@ -32,8 +32,7 @@ public class CardManager : SingletonMonoBehavibour<CardManager> {
 		playerBase = FindObjectOfType<PlayerController>().transform;
 
 		// 選択中のデッキ、空なら初期デッキ
-		var deckManager = SingletonMonoBehavibour<MultipleDeckManager>.instance;
-		int deckIndex = deckManager != null ? deckManager.index : PlayerPrefs.GetInt("DECK_INDEX", 1);
+		int deckIndex = SingletonMonoBehavibour<MultipleDeckManager>.instance.index;
 		var rows = PlayerCardDataModel.GetDeck(deckIndex).ToList();
 		if (rows.Count == 0) {
 			rows = PlayerCardDataModel.GetInitialDeck(deckIndex).ToList();

@@ -29,7 +29,7 @@ public class EnemySpawnManager : MonoBehaviour {
 	void Awake()
 	{
 		GameObject gameData = GameObject.FindGameObjectWithTag ("GameDataManager");
-		if( gameData )
+		if( gameData && gameData.GetComponent<GameDataManager> ().quest != null )
 		{
 			filePath = "Stage/" + gameData.GetComponent<GameDataManager> ().quest.script;
 		}

@@ -40,7 +40,7 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 		this.resultData = data as ResultData;
 		this.resultCanvas.SetActive(true);
 
-		getQuestClearCard = resultData.isWin;
+		getQuestClearCard = resultData.isWin && resultData.quest != null;
 		// A three star card needs both no damage and target time cleared.
 		getTargetTimeClearCard = (resultData.clearStatus & (ClearStatus.NoDamege | ClearStatus.ClearTargetTime)) == (ClearStatus.NoDamege | ClearStatus.ClearTargetTime);
 		UpdateUI(resultData.isWin, resultData.time, resultData.quest, resultData.clearStatus);

@@ -32,7 +32,7 @@ public class TitlePageController : MonoBehaviour, IUIPageController
         var manager = GameObject.FindGameObjectWithTag("GameDataManager");
         // Returning from a battle (retry or back) reopens quest select; otherwise only the title
         // page is shown.
-        if (manager != null && manager.GetComponent<GameDataManager>().showQuestSelectd)
+        if (manager != null && manager.GetComponent<GameDataManager>().showQuestSelectd && manager.GetComponent<GameDataManager>().quest != null)
         {
             var gdm = manager.GetComponent<GameDataManager>();
             var stageId = gdm.quest.stage_id;

@@ -1,0 +1,188 @@
+using System.IO;
+using System.Linq;
+using AppAdvisory.Ads;
+using Daltavik.Database.Schema;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Daltavik.Tests
+{
+	public class BattleTests
+	{
+		static MstQuest Quest(int stage, int quest)
+		{
+			return DataService.instance.connection.Query<MstQuest>("SELECT * FROM m_quest WHERE stage_id = ? AND quest_id = ?", stage, quest)[0];
+		}
+
+		/// <summary>
+		/// Waits second by second until the battle ends, tapping every card the coins cover when asked.
+		/// </summary>
+		static GameManager PlayOut(bool tapCards)
+		{
+			var gm = Object.FindObjectOfType<GameManager>();
+			for (int i = 0; i < 300 && !gm.hasFinish; i++)
+			{
+				foreach (var card in CardManager.instance.cardButtons.Where(c => tapCards && c.interactable).ToList())
+				{
+					Play.Do("tap Canvas/Cards/" + card.name);
+				}
+				Play.Do("wait 1");
+			}
+			Assert.True(gm.hasFinish);
+			return gm;
+		}
+
+		[Fact]
+		public void AQuestWonWithCardsSavesTheClearOpensTheNextStageAndTheResult()
+		{
+			Play.Start();
+			var con = DataService.instance.connection;
+			// Deck slot 1 holds three soldiers (owned at level 3); the stage's other quest is already cleared.
+			con.Execute("INSERT INTO t_user_deck (deck_id, unit_id, num) VALUES (?, ?, ?)", 1, 7, 3);
+			con.Execute("UPDATE m_quest SET clear_status = ? WHERE stage_id = ? AND quest_id = ?", 1, 1, 2);
+			var quest = Quest(1, 1);
+			GameDataManager.instance.quest = quest;
+			Play.Do("tap Canvas/Pages/Title/GameStart");
+
+			// The enemy base's life and every enemy come from the quest's stage file, made up front.
+			var lines = File.ReadAllLines(Path.Combine(Application.dataPath, "Resources", "Stage", quest.script + ".txt"));
+			Assert.Equal(float.Parse(lines[0]), GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>().maxLife);
+			var rows = lines.Skip(2).Select(l => l.Split(',')).ToList();
+			Assert.Equal(rows.Select(r => r[2] + "(Clone)"), CardManager.instance.unitLifeCache.Values.Select(l => l.name));
+
+			Play.Do("wait 5");
+			var first = Play.Find("Goblin(Clone)").GetComponent<UnitLifeComponent>();
+			Assert.Equal(float.Parse(rows[0][4]), first.maxLife);
+			Assert.Equal(float.Parse(rows[0][3]), first.GetComponent<UnitAttackController>().attack);
+
+			var coin = Object.FindObjectOfType<CoinData>();
+			var before = coin.coin.Value;
+			Assert.Equal("100", Play.Text("Canvas/Cards/Card1/Cost"));
+			CardManager.instance.cardButtons[0].OnPointerClick(new PointerEventData(EventSystem.current));
+			Assert.Equal(before - 100, coin.coin.Value);
+			var soldier = CardManager.instance.unitLifeCache.Values.Last();
+			Assert.Equal("Soldier(Clone)", soldier.name);
+			Assert.Equal(-10f, soldier.transform.position.x);
+			// Level 3 of unit 7: life 140, attack 14, defense 4.
+			Assert.Equal(140f, soldier.maxLife);
+			Assert.Equal(4f, soldier.defense);
+			Assert.Equal(14f, soldier.GetComponent<UnitAttackController>().attack);
+
+			var gm = PlayOut(true);
+			Assert.Equal(GameDataManager.BattleStatus.Win, GameDataManager.instance.previousBattleStatus);
+			Assert.True(GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>() == null);
+			var row = Quest(1, 1);
+			Assert.Equal((int)ClearStatus.Cleared, row.clear_status & (int)ClearStatus.Cleared);
+			Assert.Equal(gm.time, row.best_time, 3);
+			var stage = con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0];
+			Assert.True(stage.is_show && stage.is_new);
+			Assert.Equal("Time: " + GameUtils.toTimeFormat(gm.time), Play.Text("Canvas/Pages/Result/Canvas/Time"));
+			Assert.Null(GameObject.Find("Canvas/Pages/Result/Canvas/Restart"));
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void AQuestLostLeavesItsRowAndOffersARetry()
+		{
+			Play.Start();
+			GameDataManager.instance.quest = Quest(1, 1);
+			Play.Do("tap Canvas/Pages/Title/GameStart");
+
+			PlayOut(false);
+			Assert.Equal(GameDataManager.BattleStatus.Lose, GameDataManager.instance.previousBattleStatus);
+			Assert.True(GameObject.Find("PlayerBase").GetComponent<PlayerController>() == null);
+			var row = Quest(1, 1);
+			Assert.Equal(0, row.clear_status);
+			Assert.Equal(1e9f, row.best_time);
+			Assert.NotNull(Play.Find("Canvas/Pages/Result/Canvas/Restart"));
+			Assert.Null(GameObject.Find("Canvas/Pages/Result/Canvas/Time"));
+			Assert.False(DataService.instance.connection.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0].is_show);
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void PauseStopsUnitsAndTheClockCloseResumesAndQuitGoesBackToTheTitle()
+		{
+			Play.Start();
+			// The title's start button runs a battle with no quest chosen: the default stage file.
+			Play.Do("tap Canvas/Pages/Title/GameStart", "wait 6");
+			var gm = Object.FindObjectOfType<GameManager>();
+			var coin = Object.FindObjectOfType<CoinData>();
+			var goblin = Play.Find("Goblin(Clone)").transform;
+
+			Play.Do("tap Canvas/Stop");
+			Assert.NotNull(Play.Find("Canvas/Overlays/Pause"));
+			float x = goblin.position.x, time = gm.time, coins = coin.coin.Value;
+			Play.Do("wait 3");
+			Assert.Equal(x, goblin.position.x);
+			Assert.Equal(time, gm.time);
+			Assert.Equal(coins, coin.coin.Value);
+
+			Play.Do("tap Canvas/Overlays/Pause/Close");
+			Assert.Null(GameObject.Find("Canvas/Overlays/Pause"));
+			Play.Do("wait 1");
+			Assert.True(goblin.position.x < x);
+			Assert.True(gm.time > time);
+
+			int ads = AdsManager.interstitialsShown;
+			Play.Do("tap Canvas/Stop", "tap Canvas/Overlays/Pause/Quit");
+			Assert.Equal("Title", Engine.activeScene);
+			Assert.True(GameDataManager.instance.showQuestSelectd);
+			Assert.Equal(ads + 1, AdsManager.interstitialsShown);
+			Assert.NotNull(Play.Find("Canvas/Pages/Title"));
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void ClearStatusBitsAddUpAndTheNextStageOpensWhenEveryQuestIsCleared()
+		{
+			Play.Start();
+			var con = DataService.instance.connection;
+
+			// Ends a battle of the quest through the enemy base's death, at the given time, after the given damage
+			// to the player's base.
+			System.Action<MstQuest, float, float> win = (quest, time, damage) =>
+			{
+				GameDataManager.instance.quest = quest;
+				Engine.LoadScene("Card");
+				Engine.Run(1.5f);
+				TimeControl.Instance.Stop();
+				Object.FindObjectOfType<GameManager>().time = time;
+				GameObject.Find("PlayerBase").GetComponent<UnitLifeComponent>().ChangeLife(damage, 0);
+				GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>().ChangeLife(100000, 0);
+				Engine.Run(0.1f);
+			};
+			System.Func<string, bool> star = name => Play.Find("Canvas/Pages/Result/Canvas/Stars/Frame" + name[4] + "/" + name).GetComponent<UnityEngine.UI.Toggle>().interactable;
+
+			// With no quest chosen the result shows and no row changes.
+			win(null, 50f, 0f);
+			Assert.Equal("Time: 00'50\"00", Play.Text("Canvas/Pages/Result/Canvas/Time"));
+			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE clear_status != 0"));
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+
+			// No damage within the target time: all three bits; the stage's other quest is still open.
+			win(Quest(1, 1), 100f, 0f);
+			Assert.Equal(7, Quest(1, 1).clear_status);
+			Assert.Equal(100f, Quest(1, 1).best_time);
+			Assert.True(star("Star1") && star("Star2") && star("Star3"));
+			Assert.False(con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0].is_show);
+			// The battle ends once: a later base death changes nothing.
+			GameObject.Find("PlayerBase").SendMessage("OnDeath");
+			Assert.Equal(GameDataManager.BattleStatus.Win, GameDataManager.instance.previousBattleStatus);
+
+			// Damaged and late: only Cleared, but the row keeps its bits and its lower time.
+			win(Quest(1, 1), 130f, 10f);
+			Assert.True(star("Star1"));
+			Assert.False(star("Star2") || star("Star3"));
+			Assert.Equal(7, Quest(1, 1).clear_status);
+			Assert.Equal(100f, Quest(1, 1).best_time);
+
+			// Damaged at exactly the target time: Cleared and ClearTargetTime; now every quest of stage 1 is cleared.
+			win(Quest(1, 2), 120f, 10f);
+			Assert.Equal(5, Quest(1, 2).clear_status);
+			var stage = con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0];
+			Assert.True(stage.is_show && stage.is_new);
+		}
+	}
+}
