@@ -9,6 +9,10 @@ namespace Player
 		static int Main(string[] args)
 		{
 			Game.Boot();
+			if (Array.IndexOf(args, "--editor") >= 0)
+			{
+				EditorExample.Run();
+			}
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

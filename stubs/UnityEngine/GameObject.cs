@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		internal bool kept;
 		internal readonly bool asset;
+		internal int missingScripts;
 
 		public string tag = "Untagged";
 		public int layer;
@@ -95,8 +96,13 @@ namespace UnityEngine
 			foreach (var c in components)
 				if (c is T t)
 					list.Add(t);
+			for (int i = 0; i < missingScripts && typeof(T) == typeof(Component); i++)
+				list.Add(default(T));
 			return list.ToArray();
 		}
+
+		// Stand-in only: a component whose script is gone (a missing script); GetComponents<Component>() gives it as null.
+		public void AddMissingScript() { missingScripts++; }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{

@@ -12,6 +12,8 @@ namespace VoxelBusters.Utility
 
 		#region Private static methods
 
+		static EditorScheduler () { UnityEditor.EditorApplication.update += Update; }
+
 		private static void Update ()
 		{
 			if (ScheduleUpdate == null)
