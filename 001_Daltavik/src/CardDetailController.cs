@@ -44,8 +44,7 @@ public class CardDetailController : MonoBehaviour, IOverlayUIContorller
         SetCardInfoText("Name", unitCard.unitName, false);
         SetCardInfoText("Comment", unitCard.comment, false);
         SetCardInfoText("Level", "Lv." + data.level, false);
-        // Stats use parse mode, so a zero is shown in blue; the text must be an integer string or
-        // int.Parse throws.
+        // Stats use parse mode, so a zero is shown in blue.
         SetCardInfoText("Cost", string.Empty + unit.GetComponent<UnitCostController>().cost);
 
         //attack
@@ -77,7 +76,7 @@ public class CardDetailController : MonoBehaviour, IOverlayUIContorller
 
     private void SetCardInfoText(string path, string text, bool parse = true)
     {
-        if (parse && int.Parse(text) == 0)
+        if (parse && float.Parse(text) == 0)
         {
             cardInfoFrame.transform.FindChild(path).GetComponent<Text>().text = "<color=#91A2F7>0</color>";
         }

@@ -22,6 +22,11 @@ namespace Player
 			ui.overlayRoot = overlays;
 			ui.LoadCanvas = loading;
 
+			// The card detail overlay places its unit by the camera.
+			var camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+
 			var decks = new GameObject("MultipleDeckManager").AddComponent<MultipleDeckManager>();
 			decks.maxIndex = 5;
 

@@ -17,7 +17,7 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] string m_Text = "";
 
-		public virtual string text { get { return m_Text; } set { m_Text = value; } }
+		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
 	public class Image : MaskableGraphic
