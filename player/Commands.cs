@@ -1,6 +1,7 @@
 // The player's commands: taps and holds through the event system, typing, waiting, GUI presses, camera touches,
 // the network switch, and the screen as text.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -65,20 +66,33 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The active object at a path of names from its root.
+		/// The active object at a path of names from its root; `name#N` is the N-th active sibling of that name, as
+		/// `screen` prints it.
 		/// </summary>
 		public static GameObject Find(string path)
 		{
-			var names = path.Split(new[] { '/' }, 2);
-			foreach (var root in Engine.SceneObjects().Where(o => o.transform.parent == null && o.name == names[0] && o.activeInHierarchy))
+			var names = path.Split('/');
+			var at = Pick(Engine.SceneObjects().Where(o => o.transform.parent == null).Select(o => o.transform), names[0]);
+			for (int i = 1; at != null && i < names.Length; i++)
 			{
-				var t = names.Length > 1 ? root.transform.Find(names[1]) : root.transform;
-				if (t != null && t.gameObject.activeInHierarchy)
-				{
-					return t.gameObject;
-				}
+				at = Pick(at.Cast<Transform>(), names[i]);
 			}
-			throw new ArgumentException("no active object " + path);
+			if (at == null || !at.gameObject.activeInHierarchy)
+			{
+				throw new ArgumentException("no active object " + path);
+			}
+			return at.gameObject;
+		}
+
+		static Transform Pick(IEnumerable<Transform> list, string name)
+		{
+			int n = 1;
+			var mark = name.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(name.Substring(mark + 1), out n))
+			{
+				name = name.Substring(0, mark);
+			}
+			return list.Where(t => t.gameObject.activeSelf && t.name == name).Skip(n - 1).FirstOrDefault();
 		}
 
 		/// <summary>
@@ -173,11 +187,15 @@ namespace Player
 				s.AppendLine(path + string.Format(CultureInfo.InvariantCulture, " [unit {0} x={1:0.0} life={2:0}/{3:0}]",
 					LayerMask.LayerToName(o.layer), t.position.x, life.GetLife(), life.maxLife));
 			}
+			var seen = new Dictionary<string, int>();
 			foreach (Transform c in t)
 			{
 				if (c.gameObject.activeSelf)
 				{
-					Print(s, c, path + "/" + c.name);
+					int n;
+					seen.TryGetValue(c.name, out n);
+					seen[c.name] = ++n;
+					Print(s, c, path + "/" + c.name + (n > 1 ? "#" + n : ""));
 				}
 			}
 		}
