@@ -44,7 +44,8 @@ public class CardDetailController : MonoBehaviour, IOverlayUIContorller
         SetCardInfoText("Name", unitCard.unitName, false);
         SetCardInfoText("Comment", unitCard.comment, false);
         SetCardInfoText("Level", "Lv." + data.level, false);
-        // Stats use parse mode, so a zero is shown in blue.
+        // Stats use parse mode, so a zero is shown in blue; the text must be an integer string or
+        // int.Parse throws.
         SetCardInfoText("Cost", string.Empty + unit.GetComponent<UnitCostController>().cost);
 
         //attack
@@ -76,7 +77,7 @@ public class CardDetailController : MonoBehaviour, IOverlayUIContorller
 
     private void SetCardInfoText(string path, string text, bool parse = true)
     {
-        if (parse && float.Parse(text) == 0)
+        if (parse && int.Parse(text) == 0)
         {
             cardInfoFrame.transform.FindChild(path).GetComponent<Text>().text = "<color=#91A2F7>0</color>";
         }

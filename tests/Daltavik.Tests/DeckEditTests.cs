@@ -135,11 +135,11 @@ namespace Daltavik.Tests
 			Assert.False(Play.Find("Canvas/Overlays").transform.Find("CardDetail").gameObject.activeSelf);
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<UnitCardComponent>());
 
-			// Lancer from the deck: a range of 1.5 shows as it is.
+			// Lancer from the deck: its range from its level.
 			Press("DeckCards", 1, 1.5f);
 			Assert.Equal("Lv.3", Play.Text(info + "Level"));
 			Assert.Equal("170", Play.Text(info + "UnitLife/Value"));
-			Assert.Equal("1.5", Play.Text(info + "UnitRange/Value"));
+			Assert.Equal("2", Play.Text(info + "UnitRange/Value"));
 		}
 
 		[Fact]
