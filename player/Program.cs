@@ -16,9 +16,16 @@ namespace Player
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
-				if (!Commands.Run(line))
+				try
 				{
-					break;
+					if (!Commands.Run(line))
+					{
+						break;
+					}
+				}
+				catch (ArgumentException e)
+				{
+					Console.WriteLine("? " + e.Message);
 				}
 			}
 			return 0;

@@ -91,10 +91,7 @@ public class CardManager : SingletonMonoBehavibour<CardManager> {
 
 		GameObject unit = Instantiate(card.data) as GameObject;
 		unit.transform.position = playerBase.position;
-		// マナやスペルは攻撃を持たないのでパラメータなし
-		if (unit.GetComponent<UnitAttackController>() != null) {
-			GameUtils.SetUnitParameter(unit, PlayerCardDataModel.LoadMstUnitLevelParameter(hand[card.index]));
-		}
+		GameUtils.SetUnitParameter(unit, PlayerCardDataModel.LoadMstUnitLevelParameter(hand[card.index]));
 		unitLifeCache.Add(unit.GetInstanceID(), unit.GetComponent<UnitLifeComponent>());
 
 		Draw(card);
