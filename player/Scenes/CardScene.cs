@@ -199,6 +199,9 @@ namespace Player
 
 			var stop = Button("Stop", canvas);
 			stop.onClick.AddPersistentListener(stop.gameObject.AddComponent<GameUIController>(), "OnClickStop");
+			var rec = Picture("VideoRecStatus", canvas).gameObject.AddComponent<VideoRecStatusView>();
+			rec.onImage = new Sprite("RecOn");
+			rec.offImage = new Sprite("RecOff");
 
 			var clip = Node("Clip", Node("StartAnimation", canvas));
 			var animator = clip.AddComponent<Animator>();
@@ -226,29 +229,61 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The Result and VideoAd pages and the GetCard and ConfirmDialog overlays: every field the result reads, as
-		/// plain objects.
+		/// The Result and VideoAd pages and the GetCard and ConfirmDialog overlays: every field the result reads, with
+		/// the buttons' bindings and the result's animation events.
 		/// </summary>
 		static void ResultPages(GameObject pages, GameObject overlays)
 		{
 			var page = Node("Result", pages, false);
 			var result = page.AddComponent<ResultUIComponent>();
+			// The win clip's events: the win sound, then one sound for each star that comes up.
+			var animator = page.AddComponent<Animator>();
+			animator.AddEvent("Win", 0.2f, "OnWinSE");
+			for (int i = 1; i <= 3; i++)
+			{
+				animator.AddEvent("Win", 0.2f + 0.3f * i, "OnStartSE");
+			}
+			var sounds = page.AddComponent<ResultAnimationComponent>();
+			sounds.winSE = SoundManager.SEData.CardGet;
+			sounds.starSE = SoundManager.SEData.Card;
 			result.resultCanvas = Node("Canvas", page, false);
 			var c = result.resultCanvas;
 			result.Win = Picture("Win", c);
 			result.Lose = Picture("Lose", c);
 			result.time = Label("Time", c);
 			result.targetTIme = Label("TargetTime", c);
-			result.RestartButton = Button("Restart", c);
-			result.videoPostButton = Button("VideoPost", c);
+			// The result's only way to play again is the retry question that Next asks on a loss.
+			result.RestartButton = Button("Restart", c, result, "Next");
+			result.videoPostButton = Button("VideoPost", c, result, "OnClickVideoPost");
+			Button("Next", c, result, "Next");
 			result.Stars = Node("Stars", c);
 			for (int i = 1; i <= 3; i++)
 			{
 				Node("Star" + i, Node("Frame" + i, result.Stars)).AddComponent<Toggle>();
 			}
 
-			Node("VideoAd", pages, false).AddComponent<VideoAdUIController>();
-			Node("GetCard", overlays, false).AddComponent<GetCardUIComponent>();
+			var video = Node("VideoAd", pages, false).AddComponent<VideoAdUIController>();
+			video.button = Button("Show", video.gameObject, video, "OnClickShowVideo");
+			Button("Next", video.gameObject, video, "OnNext");
+
+			var o = Node("GetCard", overlays, false);
+			var card = o.AddComponent<GetCardUIComponent>();
+			card.title = Label("Title", o);
+			card.dialogTitle = Label("DialogTitle", o);
+			card.newImage = Picture("New", o);
+			card.unitNameText = Label("UnitName", o);
+			card.level = Label("Level", o);
+			card.lifeValueText = Label("Life", o);
+			card.attackValueText = Label("Attack", o);
+			card.card = Picture("Card", o);
+			card.stars = Node("Stars", o);
+			for (int i = 1; i <= 3; i++)
+			{
+				Node("Star" + i, card.stars).AddComponent<Toggle>();
+			}
+			card.twitterShare = Button("Twitter", o, card, "OnClickTwitterShare");
+			card.facebookShare = Button("Facebook", o, card, "OnClickFacebookShare");
+			Button("Close", o, card, "Close");
 			Dialog("ConfirmDialog", overlays);
 		}
 
