@@ -47,6 +47,19 @@ namespace Player
 		}
 
 		/// <summary>
+		/// The UI manager with its page root, overlay root and loading canvas under the canvas.
+		/// </summary>
+		public static UIManager Manager(GameObject canvas)
+		{
+			var ui = new GameObject("UIManager").AddComponent<UIManager>();
+			ui.root = Node("Pages", canvas);
+			ui.overlayRoot = Node("Overlays", canvas);
+			ui.LoadCanvas = Node("Loading", canvas, false);
+			ui.LoadCanvas.AddComponent<CanvasGroup>();
+			return ui;
+		}
+
+		/// <summary>
 		/// A dialog overlay with its text and OK and cancel buttons; the end of its hide animation closes it.
 		/// </summary>
 		public static DialogOverlayComponent Dialog(string name, GameObject overlays)

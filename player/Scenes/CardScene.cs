@@ -209,14 +209,9 @@ namespace Player
 			animator.AddEvent("", 1f, "OnFinishAnimation");
 			clip.AddComponent<GameStartAnimationController>();
 
-			var pages = Node("Pages", canvas);
-			var overlays = Node("Overlays", canvas);
-			var loading = Node("Loading", canvas, false);
-			loading.AddComponent<CanvasGroup>();
-			var ui = new GameObject("UIManager").AddComponent<UIManager>();
-			ui.root = pages;
-			ui.overlayRoot = overlays;
-			ui.LoadCanvas = loading;
+			var ui = Manager(canvas);
+			var pages = ui.root;
+			var overlays = ui.overlayRoot;
 			new GameObject("MultipleDeckManager").AddComponent<MultipleDeckManager>().maxIndex = 5;
 
 			ResultPages(pages, overlays);

@@ -75,8 +75,7 @@ namespace Player
 			var clip = Node("Clip", Node("StartAnimation", canvas));
 			clip.AddComponent<Animator>().AddEvent("", 0.1f, "OnFinishAnimation");
 			clip.AddComponent<GameStartAnimationController>();
-			var ui = new GameObject("UIManager").AddComponent<UIManager>();
-			ui.root = Node("Pages", canvas);
+			Manager(canvas);
 			Base("PlayerBase", "PlayerUnit", -10f).AddComponent<PlayerController>();
 			Base("EnemyBase", "EnemyUnit", 10f).AddComponent<EnemyTestSpawnController>().prefabs = enemy;
 		}

@@ -12,15 +12,9 @@ namespace Player
 		public static void Build()
 		{
 			var canvas = Node("Canvas");
-			var pages = Node("Pages", canvas);
-			var overlays = Node("Overlays", canvas);
-			var loading = Node("Loading", canvas, false);
-			loading.AddComponent<CanvasGroup>();
-
-			var ui = new GameObject("UIManager").AddComponent<UIManager>();
-			ui.root = pages;
-			ui.overlayRoot = overlays;
-			ui.LoadCanvas = loading;
+			var ui = Manager(canvas);
+			var pages = ui.root;
+			var overlays = ui.overlayRoot;
 
 			// The card detail overlay places its unit by the camera.
 			var camera = new GameObject("Main Camera");

@@ -1,7 +1,6 @@
 using System.Linq;
 using Daltavik.Database.Schema;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -22,16 +21,10 @@ namespace Daltavik.Tests
 			return Play.Find(Page + list + "/Content").transform.Children().Select(c => c.transform.Find(child).GetComponent<Text>().text).ToArray();
 		}
 
-		// The player's tap (0.1 s) or hold (1.5 s) on the i-th card of a list, by the same calls.
-		static void Press(string list, int i, float seconds = 0.1f)
+		// The player's tap or hold on the i-th card of a list.
+		static void Press(string list, int i, string command = "tap")
 		{
-			var card = Play.Find(Page + list + "/Content").transform.GetChild(i).gameObject;
-			var data = new PointerEventData(EventSystem.current);
-			ExecuteEvents.ExecuteHierarchy(card, data, ExecuteEvents.pointerDownHandler);
-			Engine.Run(seconds);
-			ExecuteEvents.ExecuteHierarchy(card, data, ExecuteEvents.pointerUpHandler);
-			ExecuteEvents.ExecuteHierarchy(card, data, ExecuteEvents.pointerClickHandler);
-			Engine.Run(0.5f);
+			Play.Do(command + " " + Page + list + "/Content/Card(Clone)" + (i > 0 ? "#" + (i + 1) : ""));
 		}
 
 		static string Deck(int slot)
@@ -118,7 +111,7 @@ namespace Daltavik.Tests
 			const string info = "Canvas/Overlays/CardDetail/Info/";
 
 			// Soldier, 3 owned: level 3.
-			Press("HaveCards", 0, 1.5f);
+			Press("HaveCards", 0, "hold");
 			Assert.Equal(Resources.Load<GameObject>("Prefabs/Unit/Soldier").GetComponent<UnitCardComponent>().unitName, Play.Text(info + "Name"));
 			Assert.Equal("Lv.3", Play.Text(info + "Level"));
 			Assert.Equal("100", Play.Text(info + "Cost"));
@@ -136,7 +129,7 @@ namespace Daltavik.Tests
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<UnitCardComponent>());
 
 			// Lancer from the deck: its range from its level.
-			Press("DeckCards", 1, 1.5f);
+			Press("DeckCards", 1, "hold");
 			Assert.Equal("Lv.3", Play.Text(info + "Level"));
 			Assert.Equal("170", Play.Text(info + "UnitLife/Value"));
 			Assert.Equal("2", Play.Text(info + "UnitRange/Value"));
