@@ -24,6 +24,14 @@ public class GameManager : MonoBehaviour {
 		TimeControl.Instance.Stop();
 	}
 
+	void Start () {
+		// クエストのBGM
+		var gdm = FindObjectOfType<GameDataManager>();
+		if (gdm != null && gdm.quest != null) {
+			SoundManager.instance.PlayBGM((BGMData)gdm.quest.bgm);
+		}
+	}
+
 	void Update () {
 		if (hasStarted && !hasFinish) {
 			time += TimeControl.Instance.GetDeltaTime();

@@ -44,6 +44,7 @@ namespace Daltavik.Tests
 			var quest = Quest(1, 1);
 			GameDataManager.instance.quest = quest;
 			Play.Do("tap Canvas/Pages/Title/GameStart");
+			Assert.True(Play.Printed("[sound] play " + (BGMData)quest.bgm));
 
 			// The enemy base's life and every enemy come from the quest's stage file, made up front.
 			var lines = File.ReadAllLines(Path.Combine(Application.dataPath, "Resources", "Stage", quest.script + ".txt"));
