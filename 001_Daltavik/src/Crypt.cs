@@ -41,9 +41,7 @@ public static class Crypt
 
 	/// <summary>
 	/// XORs each character with the key's character at that place (key repeated), so applying it
-	/// twice gives the text back. Only the low 7 bits are flipped, so every character stays in its
-	/// own range (ASCII stays ASCII, a surrogate stays a surrogate) and the result survives a UTF-8
-	/// file. An empty key leaves the text as it is.
+	/// twice gives the text back. An empty key leaves the text as it is.
 	/// </summary>
 	public static string XORIt(string key, string text)
 	{
@@ -52,7 +50,7 @@ public static class Crypt
 		}
 		var chars = text.ToCharArray();
 		for (int i = 0; i < chars.Length; i++) {
-			chars[i] = (char)(chars[i] ^ (key[i % key.Length] & 0x7F));
+			chars[i] = (char)(chars[i] ^ key[i % key.Length]);
 		}
 		return new string(chars);
 	}

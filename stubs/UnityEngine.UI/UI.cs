@@ -29,12 +29,10 @@ namespace UnityEngine.UI
 		public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; } }
 	}
 
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
 	{
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] Graphic m_TargetGraphic;
-
-		protected bool isPointerInside, isPointerDown;
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
@@ -56,10 +54,9 @@ namespace UnityEngine.UI
 			return m_Interactable;
 		}
 
-		public virtual void OnPointerDown(PointerEventData eventData) { isPointerDown = true; }
-		public virtual void OnPointerUp(PointerEventData eventData) { isPointerDown = false; }
-		public virtual void OnPointerEnter(PointerEventData eventData) { isPointerInside = true; }
-		public virtual void OnPointerExit(PointerEventData eventData) { isPointerInside = false; }
+		public virtual void OnPointerDown(PointerEventData eventData) { }
+		public virtual void OnPointerUp(PointerEventData eventData) { }
+		public virtual void OnPointerExit(PointerEventData eventData) { }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -115,8 +112,6 @@ namespace UnityEngine.UI
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
 
 		public float value
 		{

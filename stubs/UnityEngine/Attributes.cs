@@ -33,11 +33,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public readonly Type requiredType;
-
 		public RequireComponent(Type requiredComponent)
 		{
-			requiredType = requiredComponent;
 		}
 	}
 }

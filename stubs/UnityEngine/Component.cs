@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		public bool CompareTag(string tag) { return owner.tag == tag; }
-
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -74,15 +72,5 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.routine == routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
-
-		// Calls the method by name after time seconds of game time.
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.CallMethod(this, methodName, null, false);
-		}
 	}
 }

@@ -83,18 +83,6 @@ namespace UnityEngine
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		// Angles in degrees, applied z, then x, then y.
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			double r = Math.PI / 360.0;
-			double cx = Math.Cos(x * r), sx = Math.Sin(x * r), cy = Math.Cos(y * r), sy = Math.Sin(y * r), cz = Math.Cos(z * r), sz = Math.Sin(z * r);
-			return new Quaternion(
-				(float)(sx * cy * cz + cx * sy * sz),
-				(float)(cx * sy * cz - sx * cy * sz),
-				(float)(cx * cy * sz - sx * sy * cz),
-				(float)(cx * cy * cz + sx * sy * sz));
-		}
 	}
 
 	public struct Rect

@@ -37,8 +37,6 @@ namespace UnityEngine
 		// Destroyed at the end of the frame (or t seconds of game time later).
 		public static void Destroy(Object obj, float t = 0f) { Engine.RequestDestroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var go = Engine.GameObjectOf(target);

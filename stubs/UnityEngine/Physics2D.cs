@@ -125,11 +125,6 @@ namespace UnityEngine
 			ignored[layer2, layer1] = ignore;
 		}
 
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return ignored[layer1, layer2];
-		}
-
 		internal static void ResetState()
 		{
 			touching = new List<Pair>();

@@ -11,7 +11,7 @@ namespace UnityEngine
 			return max <= min ? min : rng.Next(min, max);
 		}
 
-		// Floats: both ends are included.
+		// Floats: from min up to max.
 		public static float Range(float min, float max)
 		{
 			return min + (float)rng.NextDouble() * (max - min);

@@ -11,6 +11,5 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		// Simulated: the unscaled time the frame loop has run.
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 }

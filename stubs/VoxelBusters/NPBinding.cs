@@ -1,5 +1,4 @@
-// Stand-in for VoxelBusters.NativePlugins (native sharing and toasts): shares printed and recorded, callbacks answered closed.
-using System.Collections.Generic;
+// Stand-in for VoxelBusters.NativePlugins (native sharing and toasts): shares printed, callbacks answered closed.
 using UnityEngine;
 
 namespace VoxelBusters.NativePlugins
@@ -41,9 +40,6 @@ namespace VoxelBusters.NativePlugins
 
 	public class NativeSharing
 	{
-		// Every share shown, as "service: text" (tests read and clear it).
-		public static readonly List<string> shares = new List<string>();
-
 		public bool IsTwitterShareServiceAvailable()
 		{
 			return true;
@@ -56,9 +52,7 @@ namespace VoxelBusters.NativePlugins
 
 		public void ShowView(ShareComposer composer, SharingCompletion callback)
 		{
-			var line = composer.service + ": " + composer.Text;
-			shares.Add(line);
-			Engine.Print("[share] " + line + (composer.screenShot ? " (screenshot)" : ""));
+			Engine.Print("[share] " + composer.service + ": " + composer.Text + (composer.screenShot ? " (screenshot)" : ""));
 			if (callback != null) {
 				callback(eShareResult.CLOSED);
 			}
