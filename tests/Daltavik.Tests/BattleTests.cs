@@ -10,11 +10,6 @@ namespace Daltavik.Tests
 {
 	public class BattleTests
 	{
-		static MstQuest Quest(int stage, int quest)
-		{
-			return DataService.instance.connection.Query<MstQuest>("SELECT * FROM m_quest WHERE stage_id = ? AND quest_id = ?", stage, quest)[0];
-		}
-
 		/// <summary>
 		/// Waits second by second until the battle ends, tapping every card the coins cover when asked.
 		/// </summary>
@@ -41,7 +36,7 @@ namespace Daltavik.Tests
 			// Deck slot 1 holds three soldiers (owned at level 3); the stage's other quest is already cleared.
 			con.Execute("INSERT INTO t_user_deck (deck_id, unit_id, num) VALUES (?, ?, ?)", 1, 7, 3);
 			con.Execute("UPDATE m_quest SET clear_status = ? WHERE stage_id = ? AND quest_id = ?", 1, 1, 2);
-			var quest = Quest(1, 1);
+			var quest = Play.Quest(1, 1);
 			GameDataManager.instance.quest = quest;
 			Play.Do("tap Canvas/Pages/Title/GameStart");
 			Assert.True(Play.Printed("[sound] play " + (BGMData)quest.bgm));
@@ -73,7 +68,7 @@ namespace Daltavik.Tests
 			var gm = PlayOut(true);
 			Assert.Equal(GameDataManager.BattleStatus.Win, GameDataManager.instance.previousBattleStatus);
 			Assert.True(GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>() == null);
-			var row = Quest(1, 1);
+			var row = Play.Quest(1, 1);
 			Assert.Equal((int)ClearStatus.Cleared, row.clear_status & (int)ClearStatus.Cleared);
 			Assert.Equal(gm.time, row.best_time, 3);
 			var stage = con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0];
@@ -87,13 +82,13 @@ namespace Daltavik.Tests
 		public void AQuestLostLeavesItsRowAndOffersARetry()
 		{
 			Play.Start();
-			GameDataManager.instance.quest = Quest(1, 1);
+			GameDataManager.instance.quest = Play.Quest(1, 1);
 			Play.Do("tap Canvas/Pages/Title/GameStart");
 
 			PlayOut(false);
 			Assert.Equal(GameDataManager.BattleStatus.Lose, GameDataManager.instance.previousBattleStatus);
 			Assert.True(GameObject.Find("PlayerBase").GetComponent<PlayerController>() == null);
-			var row = Quest(1, 1);
+			var row = Play.Quest(1, 1);
 			Assert.Equal(0, row.clear_status);
 			Assert.Equal(1e9f, row.best_time);
 			Assert.NotNull(Play.Find("Canvas/Pages/Result/Canvas/Restart"));
@@ -141,31 +136,18 @@ namespace Daltavik.Tests
 			Play.Start();
 			var con = DataService.instance.connection;
 
-			// Ends a battle of the quest through the enemy base's death, at the given time, after the given damage
-			// to the player's base.
-			System.Action<MstQuest, float, float> win = (quest, time, damage) =>
-			{
-				GameDataManager.instance.quest = quest;
-				Engine.LoadScene("Card");
-				Engine.Run(1.5f);
-				TimeControl.Instance.Stop();
-				Object.FindObjectOfType<GameManager>().time = time;
-				GameObject.Find("PlayerBase").GetComponent<UnitLifeComponent>().ChangeLife(damage, 0);
-				GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>().ChangeLife(100000, 0);
-				Engine.Run(0.1f);
-			};
 			System.Func<string, bool> star = name => Play.Find("Canvas/Pages/Result/Canvas/Stars/Frame" + name[4] + "/" + name).GetComponent<UnityEngine.UI.Toggle>().interactable;
 
 			// With no quest chosen the result shows and no row changes.
-			win(null, 50f, 0f);
+			Play.EndBattle(null, true, 50f, 0f);
 			Assert.Equal("Time: 00'50\"00", Play.Text("Canvas/Pages/Result/Canvas/Time"));
-			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE clear_status != 0"));
+			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE clear_status != ?", 0));
 			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
 
 			// No damage within the target time: all three bits; the stage's other quest is still open.
-			win(Quest(1, 1), 100f, 0f);
-			Assert.Equal(7, Quest(1, 1).clear_status);
-			Assert.Equal(100f, Quest(1, 1).best_time);
+			Play.EndBattle(Play.Quest(1, 1), true, 100f, 0f);
+			Assert.Equal(7, Play.Quest(1, 1).clear_status);
+			Assert.Equal(100f, Play.Quest(1, 1).best_time);
 			Assert.True(star("Star1") && star("Star2") && star("Star3"));
 			Assert.False(con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0].is_show);
 			// The battle ends once: a later base death changes nothing.
@@ -173,15 +155,15 @@ namespace Daltavik.Tests
 			Assert.Equal(GameDataManager.BattleStatus.Win, GameDataManager.instance.previousBattleStatus);
 
 			// Damaged and late: only Cleared, but the row keeps its bits and its lower time.
-			win(Quest(1, 1), 130f, 10f);
+			Play.EndBattle(Play.Quest(1, 1), true, 130f, 10f);
 			Assert.True(star("Star1"));
 			Assert.False(star("Star2") || star("Star3"));
-			Assert.Equal(7, Quest(1, 1).clear_status);
-			Assert.Equal(100f, Quest(1, 1).best_time);
+			Assert.Equal(7, Play.Quest(1, 1).clear_status);
+			Assert.Equal(100f, Play.Quest(1, 1).best_time);
 
 			// Damaged at exactly the target time: Cleared and ClearTargetTime; now every quest of stage 1 is cleared.
-			win(Quest(1, 2), 120f, 10f);
-			Assert.Equal(5, Quest(1, 2).clear_status);
+			Play.EndBattle(Play.Quest(1, 2), true, 120f, 10f);
+			Assert.Equal(5, Play.Quest(1, 2).clear_status);
 			var stage = con.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0];
 			Assert.True(stage.is_show && stage.is_new);
 		}

@@ -56,7 +56,7 @@ namespace Daltavik.Tests
 		public void CopiesMoveWithinWhatIsOwned()
 		{
 			Play.Start();
-			DataService.instance.connection.Execute("UPDATE t_user_unit SET num = 4 WHERE unit_id = 7");
+			DataService.instance.connection.Execute("UPDATE t_user_unit SET num = ? WHERE unit_id = ?", 4, 7);
 			Open();
 			Assert.Equal("x1", Cards("HaveCards", "Num")[0]);
 
@@ -100,7 +100,7 @@ namespace Daltavik.Tests
 			Assert.False(Play.Find("Canvas/Pages").transform.Find("DeckEdit").gameObject.activeSelf);
 			Assert.Equal("7x2,9x3,11x3,13x3,15x2,17x1,19x5,21x1", Deck(1));
 			Assert.Equal(Initial, Deck(2));
-			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM t_user_unit WHERE is_new = 1"));
+			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM t_user_unit WHERE is_new = ?", 1));
 		}
 
 		[Fact]

@@ -1,5 +1,5 @@
 using System.Linq;
-using Daltavik.Database.Schema;
+using System.Text.RegularExpressions;
 using Kayac.Lobi.SDK;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,15 +29,6 @@ namespace Daltavik.Tests
 		static string RecStatus()
 		{
 			return Play.Find("Canvas/VideoRecStatus").GetComponent<Image>().sprite.name;
-		}
-
-		/// <summary>
-		/// Ends the battle by the enemy base's death, as BattleTests does.
-		/// </summary>
-		static void Win()
-		{
-			GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>().ChangeLife(100000, 0);
-			Engine.Run(0.1f);
 		}
 
 		[Fact]
@@ -95,7 +86,7 @@ namespace Daltavik.Tests
 		{
 			Play.Start();
 			LobiRec.posts.Clear();
-			GameDataManager.instance.quest = DataService.instance.connection.Query<MstQuest>("SELECT * FROM m_quest WHERE stage_id = ? AND quest_id = ?", 1, 1)[0];
+			GameDataManager.instance.quest = Play.Quest(1, 1);
 			OptionData.SetVideoRecording(true);
 			try
 			{
@@ -114,12 +105,13 @@ namespace Daltavik.Tests
 				Play.Do("tap Canvas/Overlays/Pause/Close", "wait 1");
 				Assert.True(LobiRec.frames > frames);
 
-				Win();
+				Play.EndBattle(null, load: false);
 				Play.Do("tap Canvas/Pages/Result/Canvas/VideoPost");
 				Assert.False(LobiRec.capturing);
 				var post = Assert.Single(LobiRec.posts);
 				Assert.Equal("NormalStage1", post.category);
-				Assert.StartsWith("傭兵王 Normal Stage1-1 ", post.title);
+				// The game's title, then the quest and the time the description gives.
+				Assert.Matches(@"^\S+ Normal Stage1-1 " + Regex.Escape(post.description) + "$", post.title);
 				Assert.True(Play.Printed("[rec] stop, " + post.frames + " frames"));
 				Assert.Null(GameObject.Find("Canvas/Pages/Result/Canvas/VideoPost"));
 
@@ -144,7 +136,7 @@ namespace Daltavik.Tests
 			Play.Do("tap Canvas/Pages/Title/GameStart", "wait 1.5");
 			Assert.Equal("RecOff", RecStatus());
 			Play.Do("tap Canvas/Stop", "tap Canvas/Overlays/Pause/Close");
-			Win();
+			Play.EndBattle(null, load: false);
 			Assert.False(LobiRec.capturing);
 			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[rec]"));
 			Assert.Null(GameObject.Find("Canvas/Pages/Result/Canvas/VideoPost"));

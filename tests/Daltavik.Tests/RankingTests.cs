@@ -10,8 +10,8 @@ namespace Daltavik.Tests
 	{
 		static void ClearBand(StageQuestData start, StageQuestData end, float bestTime)
 		{
-			DataService.instance.connection.Execute("UPDATE m_quest SET clear_status = 1, best_time = ? WHERE stage_id BETWEEN ? AND ?",
-				bestTime, start.stageId, end.stageId);
+			DataService.instance.connection.Execute("UPDATE m_quest SET clear_status = ?, best_time = ? WHERE stage_id BETWEEN ? AND ?",
+				1, bestTime, start.stageId, end.stageId);
 		}
 
 		static long NormalTotalMilliseconds()

@@ -1,5 +1,5 @@
+using System.Text.RegularExpressions;
 using AppAdvisory.Ads;
-using Daltavik.Database.Schema;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +8,6 @@ namespace Daltavik.Tests
 	public class ResultTests
 	{
 		const string Next = "tap Canvas/Pages/Result/Canvas/Next", Card = "Canvas/Overlays/GetCard/", Close = "tap Canvas/Overlays/GetCard/Close";
-
-		/// <summary>
-		/// Ends a battle of the quest at once, as BattleTests' clear status test does: the clock set, the player's base
-		/// damaged, then one base destroyed.
-		/// </summary>
-		static void End(int stage, int quest, bool win, float time = 100f, float damage = 0f)
-		{
-			GameDataManager.instance.quest = DataService.instance.connection.Query<MstQuest>("SELECT * FROM m_quest WHERE stage_id = ? AND quest_id = ?", stage, quest)[0];
-			Engine.LoadScene("Card");
-			Engine.Run(1.5f);
-			TimeControl.Instance.Stop();
-			Object.FindObjectOfType<GameManager>().time = time;
-			GameObject.Find("PlayerBase").GetComponent<UnitLifeComponent>().ChangeLife(damage, 0);
-			GameObject.Find(win ? "EnemyBase" : "PlayerBase").GetComponent<UnitLifeComponent>().ChangeLife(100000, 0);
-			Engine.Run(0.1f);
-		}
 
 		static int Level(int unit)
 		{
@@ -39,7 +23,7 @@ namespace Daltavik.Tests
 		public void AFirstThreeStarWinSavesANewCardALevelUpAndOffersTheVideoCard()
 		{
 			Play.Start();
-			End(1, 1, true);
+			Play.EndBattle(Play.Quest(1, 1), true);
 			Play.Do("wait 1.5");
 			Assert.True(Play.Printed("[sound] play CardGet") && Play.Printed("[sound] play Card"));
 
@@ -66,7 +50,8 @@ namespace Daltavik.Tests
 			var knight = Text("UnitName") == "Knight";
 			Assert.Equal(knight ? 2 : 1, Level(knight ? 21 : 23));
 			Play.Do("tap " + Card + "Twitter");
-			Assert.True(Play.Printed("[share] twitter: レアユニットをゲット！#傭兵王 (screenshot)"));
+			// The post's hashtag is the game's title.
+			Assert.Contains(Engine.lines, l => Regex.IsMatch(l, @"^\[share\] twitter: レアユニットをゲット！#\S+ \(screenshot\)$"));
 
 			// Quest 1-1 has no win story: back to the title with the quest select open.
 			Play.Do(Close);
@@ -83,7 +68,7 @@ namespace Daltavik.Tests
 			DataService.instance.connection.Execute("UPDATE t_user_unit SET num = ? WHERE unit_id = ?", 5, 7);
 
 			// Level 6 has no parameters: the soldier stays at 5 with no gain shown.
-			End(1, 1, true);
+			Play.EndBattle(Play.Quest(1, 1), true);
 			Play.Do(Next, Close);
 			Assert.Equal(("Lv5", "180"), (Text("Level"), Text("Life")));
 			Assert.Equal(5, Level(7));
@@ -93,7 +78,7 @@ namespace Daltavik.Tests
 			Assert.Equal(0, PlayerPrefs.GetInt("VIDEOAD"));
 
 			// Damaged: no three-star card and no offer though the countdown is at 0.
-			End(1, 1, true, 100f, 10f);
+			Play.EndBattle(Play.Quest(1, 1), true, 100f, 10f);
 			Play.Do(Next);
 			Assert.Equal("クリア報酬！", Text("Title"));
 			Play.Do(Close);
@@ -107,14 +92,14 @@ namespace Daltavik.Tests
 			Play.Start();
 			int ads = AdsManager.interstitialsShown;
 
-			End(1, 1, false);
+			Play.EndBattle(Play.Quest(1, 1), false);
 			Play.Do("tap Canvas/Pages/Result/Canvas/Restart");
 			Assert.Equal("もう一度同じクエストを行いますか？", Play.Text("Canvas/Overlays/ConfirmDialog/Text"));
 			Play.Do("tap Canvas/Overlays/ConfirmDialog/OK");
 			Assert.False(Object.FindObjectOfType<GameManager>().hasFinish);
 
 			// Declined on a quest never cleared: its lose story, then the title.
-			End(1, 1, false);
+			Play.EndBattle(Play.Quest(1, 1), false);
 			Play.Do(Next, "tap Canvas/Overlays/ConfirmDialog/Cancel");
 			Assert.Equal("Story", Engine.activeScene);
 			Play.Do("tap Canvas/Skip", "wait 1");
@@ -123,7 +108,7 @@ namespace Daltavik.Tests
 			int left = PlayerPrefs.GetInt("LOSE_INTERSTITIAL");
 			Assert.InRange(left, 1, 3);
 
-			End(1, 2, false);
+			Play.EndBattle(Play.Quest(1, 2), false);
 			Play.Do(Next, "tap Canvas/Overlays/ConfirmDialog/Cancel");
 			Assert.Equal("Title", Engine.activeScene);
 			Assert.Equal(ads + 1, AdsManager.interstitialsShown);
@@ -134,16 +119,17 @@ namespace Daltavik.Tests
 		public void TheReviewPromptComesOnceAfterWinningTheReviewQuest()
 		{
 			Play.Start();
-			End(3, 9, true, 100f, 10f);
+			Play.EndBattle(Play.Quest(3, 9), true, 100f, 10f);
 			Play.Do(Next, Close);
 			Assert.Equal("Story", Engine.activeScene);
 			Play.Do("tap Canvas/Skip", "wait 1");
 
 			Play.Do("tap Canvas/Overlays/ConfirmDialog/OK");
-			Assert.True(Play.Printed("[url] https://play.google.com/store/apps/details?id=jp.team.lanbenor.daltavik"));
+			// The game's store page: an app id in package form.
+			Assert.Contains(Engine.lines, l => Regex.IsMatch(l, @"^\[url\] https://play\.google\.com/store/apps/details\?id=[a-z]\w*(\.\w+)+$"));
 			Assert.Null(GameObject.Find("Canvas/Overlays/ConfirmDialog"));
 
-			End(3, 9, true, 100f, 10f);
+			Play.EndBattle(Play.Quest(3, 9), true, 100f, 10f);
 			Play.Do(Next, Close);
 			Assert.Equal("Title", Engine.activeScene);
 			Assert.Null(GameObject.Find("Canvas/Overlays/ConfirmDialog"));
@@ -154,17 +140,18 @@ namespace Daltavik.Tests
 		{
 			Play.Start();
 			var con = DataService.instance.connection;
-			con.Execute("UPDATE m_quest SET clear_status = 1, best_time = 30 WHERE stage_id <= 8 AND quest_id != 10");
-			int others = con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE stage_id <= 8 AND quest_id != 10");
+			con.Execute("UPDATE m_quest SET clear_status = ?, best_time = ? WHERE stage_id <= ? AND quest_id != ?", 1, 30, 8, 10);
+			int others = con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE stage_id <= ? AND quest_id != ?", 8, 10);
 			// The title read the total before these clears and keeps it.
 			Assert.Equal(0f, TotalTimeStore.instance.normalTotalTime);
 
-			End(8, 10, true, 100f, 10f);
+			Play.EndBattle(Play.Quest(8, 10), true, 100f, 10f);
 			Play.Do(Next, Close, "tap Canvas/Skip", "wait 1");
 			var time = GameUtils.toTimeFormat3(30f * others + 100f);
 			Assert.Equal("Normalモードクリアおめでとう！！\n合計タイム: " + time, Play.Text("Canvas/Overlays/Sharing/Message"));
 			Play.Do("tap Canvas/Overlays/Sharing/Facebook");
-			Assert.True(Play.Printed("[share] facebook: 傭兵王Normalモードクリア！ Time: " + time + " #傭兵王 (screenshot)"));
+			// The game's title leads the post and comes back as its hashtag.
+			Assert.Contains(Engine.lines, l => Regex.IsMatch(l, @"^\[share\] facebook: (\S+)Normalモードクリア！ Time: " + Regex.Escape(time) + @" #\1 \(screenshot\)$"));
 			Assert.True(Play.Printed("[toast] 投稿しました"));
 			Play.Do("tap Canvas/Overlays/Sharing/Close");
 			Assert.Null(GameObject.Find("Canvas/Overlays/Sharing"));

@@ -28,11 +28,11 @@ namespace Daltavik.Tests
 		}
 
 		/// <summary>
-		/// The load of Card was asked for: it happened, or the scene is not registered in this build.
+		/// The load of Card was asked for and happened: the battle scene is the active one.
 		/// </summary>
 		public static bool CardAsked()
 		{
-			return Engine.activeScene == "Card" || Play.Printed("[error] Scene 'Card' couldn't be loaded: it is not registered.");
+			return Engine.activeScene == "Card";
 		}
 
 		[Fact]
@@ -40,14 +40,14 @@ namespace Daltavik.Tests
 		{
 			Play.Start();
 			var con = DataService.instance.connection;
-			con.Execute("UPDATE m_stage SET is_show = 1 WHERE stage_id IN (2, 9)");
-			con.Execute("UPDATE m_quest SET clear_status = 5, best_time = 65.5, is_new = 0 WHERE stage_id = 1 AND quest_id = 1");
+			con.Execute("UPDATE m_stage SET is_show = ? WHERE stage_id IN (?, ?)", 1, 2, 9);
+			con.Execute("UPDATE m_quest SET clear_status = ?, best_time = ?, is_new = ? WHERE stage_id = ? AND quest_id = ?", 5, 65.5, 0, 1, 1);
 			Play.Do("tap Canvas/Pages/Title/Normal");
 
 			var stages = Items("StageSelect/Content");
 			Assert.Equal(new[] { "Stage 1", "Stage 2" }, stages.Select(s => Text(s, "Name")));
 			Assert.All(stages, s => Assert.True(s.Find("New").GetComponent<Image>().enabled));
-			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_stage WHERE is_new = 1 AND stage_id IN (1, 2)"));
+			Assert.Equal(0, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_stage WHERE is_new = ? AND stage_id IN (?, ?)", 1, 1, 2));
 
 			Play.Do("tap " + Page + "StageSelect/Content/Stage(Clone)");
 			Assert.Null(GameObject.Find("StageSelect"));
@@ -83,7 +83,7 @@ namespace Daltavik.Tests
 		public void AStartStoryPlaysOnlyOnAFirstPlayOrWithTheStoryOption()
 		{
 			Play.Start();
-			DataService.instance.connection.Execute("UPDATE m_quest SET clear_status = 1 WHERE stage_id = 1 AND quest_id = 1");
+			DataService.instance.connection.Execute("UPDATE m_quest SET clear_status = ? WHERE stage_id = ? AND quest_id = ?", 1, 1, 1);
 			var gdm = Object.FindObjectOfType<GameDataManager>();
 			// (quest index in stage 1, ShowStory) and the scene it leads to.
 			foreach (var c in new[] { (0, 0, "Card"), (0, 1, "Story"), (1, 1, "Card") })
@@ -116,12 +116,12 @@ namespace Daltavik.Tests
 		{
 			Play.Start();
 			var con = DataService.instance.connection;
-			con.Execute("UPDATE t_user_unit SET num = 4 WHERE unit_id = 7");
-			con.Execute("INSERT INTO t_user_unit VALUES (21, 2, 1)");
+			con.Execute("UPDATE t_user_unit SET num = ? WHERE unit_id = ?", 4, 7);
+			con.Execute("INSERT INTO t_user_unit VALUES (?, ?, ?)", 21, 2, 1);
 			con.Execute("DELETE FROM t_user_deck");
-			con.Execute("INSERT INTO t_user_deck VALUES (2, 21, 1)");
-			con.Execute("UPDATE m_stage SET is_show = 1, is_new = 0 WHERE stage_id = 2");
-			con.Execute("UPDATE m_quest SET clear_status = 3, best_time = 42, is_new = 0, target_time = 999 WHERE stage_id = 1 AND quest_id = 1");
+			con.Execute("INSERT INTO t_user_deck VALUES (?, ?, ?)", 2, 21, 1);
+			con.Execute("UPDATE m_stage SET is_show = ?, is_new = ? WHERE stage_id = ?", 1, 0, 2);
+			con.Execute("UPDATE m_quest SET clear_status = ?, best_time = ?, is_new = ?, target_time = ? WHERE stage_id = ? AND quest_id = ?", 3, 42, 0, 999, 1, 1);
 			PlayerPrefs.SetString("APP_VERSION", "1.6.0");
 			con.Close();
 			var old = Play.data;
@@ -136,10 +136,10 @@ namespace Daltavik.Tests
 
 			con = DataService.instance.connection;
 			Assert.Equal(ApplicatioVersion.version, PlayerPrefs.GetString("APP_VERSION"));
-			Assert.Equal(4, con.ExecuteScalar<int>("SELECT num FROM t_user_unit WHERE unit_id = 7"));
-			Assert.Equal(2, con.ExecuteScalar<int>("SELECT num FROM t_user_unit WHERE unit_id = 21"));
-			Assert.Equal(1, con.ExecuteScalar<int>("SELECT COUNT(*) FROM t_user_deck WHERE deck_id = 2 AND unit_id = 21 AND num = 1"));
-			Assert.Equal(1, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_stage WHERE stage_id = 2 AND is_show = 1 AND is_new = 0"));
+			Assert.Equal(4, con.ExecuteScalar<int>("SELECT num FROM t_user_unit WHERE unit_id = ?", 7));
+			Assert.Equal(2, con.ExecuteScalar<int>("SELECT num FROM t_user_unit WHERE unit_id = ?", 21));
+			Assert.Equal(1, con.ExecuteScalar<int>("SELECT COUNT(*) FROM t_user_deck WHERE deck_id = ? AND unit_id = ? AND num = ?", 2, 21, 1));
+			Assert.Equal(1, con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_stage WHERE stage_id = ? AND is_show = ? AND is_new = ?", 2, 1, 0));
 			var quest = con.Table<MstQuest>().Where(q => q.stage_id == 1 && q.quest_id == 1).First();
 			Assert.Equal((3, 42f, false), (quest.clear_status, quest.best_time, quest.is_new));
 			// The shipped master values come back.

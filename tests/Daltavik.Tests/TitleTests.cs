@@ -29,11 +29,11 @@ namespace Daltavik.Tests
 		{
 			Play.Start();
 			var con = DataService.instance.connection;
-			con.Execute("UPDATE m_quest SET clear_status = 1, best_time = 30 WHERE stage_id <= 8");
+			con.Execute("UPDATE m_quest SET clear_status = ?, best_time = ? WHERE stage_id <= ?", 1, 30, 8);
 			Engine.LoadScene("Title");
 			Engine.Run(0.5f);
 
-			var count = con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE stage_id <= 8");
+			var count = con.ExecuteScalar<int>("SELECT COUNT(*) FROM m_quest WHERE stage_id <= ?", 8);
 			Assert.Equal(GameUtils.toTimeFormat3(30f * count), Play.Text("Canvas/Pages/Title/NormalTime"));
 			Assert.Null(GameObject.Find("Canvas/Pages/Title/HardTime"));
 		}
