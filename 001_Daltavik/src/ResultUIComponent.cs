@@ -72,7 +72,7 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 		targetTIme.gameObject.SetActive(isWin);
 
 		// 動画パスが有効化チェック
-		videoPostButton.gameObject.SetActive(VideoRecording.instance.IsCapturing());
+		videoPostButton.gameObject.SetActive(VideoRecording.instance.IsCapturing() && quest != null);
 
 		if (isWin) {
 			if (quest != null) {

@@ -6,13 +6,13 @@ public class SpellUnitCointroller : MonoBehaviour {
     public float damage;
 
     /// <summary>
-    /// Deals magic-only damage to every object tagged "Enemy" once, on spawn. Each of those objects
-    /// must have a UnitLifeComponent.
+    /// Deals magic-only damage to every object tagged "Enemy" once, on spawn. A dying enemy, whose
+    /// UnitLifeComponent is already gone, is passed over.
     /// </summary>
     void Start() {
 
         var enemies = GameObject.FindGameObjectsWithTag("Enemy");
-        enemies.ToList().ForEach(a => a.GetComponent<UnitLifeComponent>().ChangeLife(0, damage));
+        enemies.Select(a => a.GetComponent<UnitLifeComponent>()).Where(l => l != null).ToList().ForEach(l => l.ChangeLife(0, damage));
 
         Destroy(gameObject,1.5f); 
 

@@ -32,6 +32,11 @@ public class UnitLifeUIComponent : MonoBehaviour
         this.thisTransform = this.transform;
     }
 
+    void OnDestroy()
+    {
+        Destroy(uiTextGameObject);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -22,7 +22,7 @@ namespace Player
 
 	public static class CardScene
 	{
-		const int PlayerUnit = 8, PlayerAttackRange = 9, EnemyUnit = 10, EnemyAttackRange = 11;
+		const int PlayerUnit = 8, PlayerAttackRange = 9, EnemyUnit = 10, EnemyAttackRange = 11, PlayerHealRange = 12;
 
 		static GameObject lifeLabel, damageLabel, effect, weapon;
 
@@ -35,6 +35,7 @@ namespace Player
 			LayerMask.SetName(PlayerAttackRange, "PlayerAttackRange");
 			LayerMask.SetName(EnemyUnit, "EnemyUnit");
 			LayerMask.SetName(EnemyAttackRange, "EnemyAttackRange");
+			LayerMask.SetName(PlayerHealRange, "PlayerHealRange");
 			foreach (var side in new[] { PlayerUnit, EnemyUnit })
 			{
 				Physics2D.IgnoreLayerCollision(side, side);
@@ -139,7 +140,8 @@ namespace Player
 
 			var area = new GameObject("AttackRange");
 			area.transform.SetParent(o.transform, false);
-			area.layer = enemy ? EnemyAttackRange : PlayerAttackRange;
+			// A healer's range meets its own side's units too, so that a wounded ally can enter it.
+			area.layer = enemy ? EnemyAttackRange : type == Attack.Heal ? PlayerHealRange : PlayerAttackRange;
 			var box = area.AddComponent<BoxCollider2D>();
 			box.isTrigger = true;
 			box.size = new Vector2(range, 1f);

@@ -28,6 +28,25 @@ namespace Daltavik.Tests
 			return gm;
 		}
 
+		/// <summary>
+		/// The title's battle (no quest) with a deck of one Soldier, Healer and Fireball, so that each is in the hand.
+		/// </summary>
+		static void StartWithOneOfEach()
+		{
+			Play.Start();
+			foreach (var unit in new[] { 7, 15, 17 })
+			{
+				DataService.instance.connection.Execute("INSERT INTO t_user_deck (deck_id, unit_id, num) VALUES (?, ?, ?)", 1, unit, 1);
+			}
+			Play.Do("tap Canvas/Pages/Title/GameStart");
+		}
+
+		static void TapCard(string unit)
+		{
+			Object.FindObjectOfType<CoinData>().coin.Value = 500f;
+			Play.Do("tap Canvas/Cards/" + CardManager.instance.cardButtons.First(c => c.data.name == unit).name);
+		}
+
 		[Fact]
 		public void AQuestWonWithCardsSavesTheClearOpensTheNextStageAndTheResult()
 		{
@@ -94,6 +113,47 @@ namespace Daltavik.Tests
 			Assert.NotNull(Play.Find("Canvas/Pages/Result/Canvas/Restart"));
 			Assert.Null(GameObject.Find("Canvas/Pages/Result/Canvas/Time"));
 			Assert.False(DataService.instance.connection.Query<MstStage>("SELECT * FROM m_stage WHERE stage_id = ?", 2)[0].is_show);
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void AHealerHealsAWoundedAllyInItsRange()
+		{
+			StartWithOneOfEach();
+			TapCard("Soldier");
+			TapCard("Healer");
+			Play.Do("wait 0.1");
+			var soldier = Play.Find("Soldier(Clone)").GetComponent<UnitLifeComponent>();
+			soldier.ChangeLife(50f, 0f);
+			var wounded = soldier.GetLife();
+
+			Play.Do("wait 1");
+			// The owned Healer is level 2 of unit 15: attack -10, shown unsigned in the heal colour.
+			Assert.Equal(wounded + 10f, soldier.GetLife());
+			Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "10" && t.color.Equals(Color.green));
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void AFireballCastAsAnEnemyDiesStillHitsTheOthersAndGoesAway()
+		{
+			StartWithOneOfEach();
+			Play.Do("wait 11");
+			var enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			Assert.Equal(2, enemies.Length);
+			var other = enemies[1].GetComponent<UnitLifeComponent>();
+			enemies[0].GetComponent<UnitLifeComponent>().ChangeLife(1000f, 0f);
+			Play.Do("wait 0.1");
+			// Dying: still tagged Enemy, its life component gone.
+			Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
+			Assert.True(enemies[0].GetComponent<UnitLifeComponent>() == null);
+
+			var life = other.GetLife();
+			TapCard("Fireball");
+			Play.Do("wait 0.1");
+			Assert.Equal(life - 60f, other.GetLife());
+			Play.Do("wait 2");
+			Assert.Null(GameObject.Find("Fireball(Clone)"));
 			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
 		}
 
