@@ -37,9 +37,20 @@ namespace Player
 					break;
 				case "type":
 					var at = arg.IndexOf(' ');
-					var input = Find(at < 0 ? arg : arg.Substring(0, at)).GetComponent<InputField>();
-					input.text = at < 0 ? string.Empty : arg.Substring(at + 1);
-					input.onEndEdit.Invoke(input.text);
+					var field = Find(at < 0 ? arg : arg.Substring(0, at));
+					var value = at < 0 ? string.Empty : arg.Substring(at + 1);
+					var slider = field.GetComponent<Slider>();
+					if (slider != null)
+					{
+						// As a drag does: the slider's onValueChanged runs.
+						slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+					}
+					else
+					{
+						var input = field.GetComponent<InputField>();
+						input.text = value;
+						input.onEndEdit.Invoke(input.text);
+					}
 					Engine.Run(0.1f);
 					break;
 				case "wait":
@@ -134,7 +145,7 @@ namespace Player
 
 		/// <summary>
 		/// The loaded scene, then every active object that shows something: texts, buttons, toggles, sliders,
-		/// input fields, and in a battle the units.
+		/// input fields, in a battle the units, and images that show nothing else.
 		/// </summary>
 		public static string Screen()
 		{
@@ -155,6 +166,7 @@ namespace Player
 		static void Print(StringBuilder s, Transform t, string path)
 		{
 			var o = t.gameObject;
+			var length = s.Length;
 			var text = o.GetComponent<Text>();
 			if (text != null && text.enabled)
 			{
@@ -186,6 +198,11 @@ namespace Player
 			{
 				s.AppendLine(path + string.Format(CultureInfo.InvariantCulture, " [unit {0} x={1:0.0} life={2:0}/{3:0}]",
 					LayerMask.LayerToName(o.layer), t.position.x, life.GetLife(), life.maxLife));
+			}
+			var image = o.GetComponent<Image>();
+			if (s.Length == length && image != null && image.enabled)
+			{
+				s.AppendLine(path + " [image" + (image.sprite != null ? " " + image.sprite.name : "") + "]");
 			}
 			var seen = new Dictionary<string, int>();
 			foreach (Transform c in t)

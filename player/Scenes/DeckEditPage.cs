@@ -17,7 +17,7 @@ namespace Player
 			page.cardTemplate = Engine.Prefab(() =>
 			{
 				var card = Button<ExtButton>("Card", null).gameObject;
-				Node("New", card);
+				Picture("New", card);
 				Picture("Image", card);
 				Label("Num", card);
 				Label("Cost", card);

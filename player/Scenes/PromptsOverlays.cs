@@ -11,6 +11,7 @@ namespace Player
 		{
 			var title = overlays.transform.parent.Find("Pages/Title").GetComponent<TitlePageController>();
 			var review = Dialog("ConfirmDialog", overlays);
+			review.text.text = "アプリのレビューを書いていただけませんか？";
 			review.transform.Find("OK").GetComponent<UnityEngine.UI.Button>().onClick.AddPersistentListener(title, "OnClickOkButton");
 
 			var o = Node("Sharing", overlays, false);

@@ -40,7 +40,7 @@ namespace Player
 				}
 				return q;
 			});
-			page.tapPrefab = Engine.Prefab(() => Node("Tap"));
+			page.tapPrefab = Engine.Prefab(() => Picture("Tap", null).gameObject);
 			page.VideoAdButton = Button("VideoAdButton", o);
 			page.videoAdImageList = new List<Sprite> { new Sprite("VideoAd"), new Sprite("VideoAdError") };
 			Button("Back", o, page, "OnClickBack");

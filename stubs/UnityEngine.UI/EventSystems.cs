@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.EventSystems (engine UI events): UIBehaviour, pointer handlers and their delivery, plain, for running the scripts without Unity.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -69,8 +70,13 @@ namespace UnityEngine.EventSystems
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
 		{
 			var handlers = Handlers<T>(target);
+			// A handler's exception is printed and the event goes on, as the frame loop does for scripts.
 			foreach (var h in handlers)
-				functor(h, eventData);
+				try {
+					functor(h, eventData);
+				} catch (Exception e) {
+					Engine.PrintException(e);
+				}
 			return handlers.Count > 0;
 		}
 

@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine (engine, audio): AudioSource and AudioClip, no sound, plays printed, for running the scripts without Unity.
+using System.Globalization;
+
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -12,7 +14,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Each play prints "[sound] play <clip>", each stop of a playing source "[sound] stop <clip>".
+	// Each play prints "[sound] play <clip>" (with " volume <v>" when not 1), each stop of a playing source "[sound] stop <clip>".
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -31,7 +33,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			playing = true;
-			Engine.Print("[sound] play " + Name(clip));
+			Engine.Print("[sound] play " + Name(clip) + (volume != 1f ? string.Format(CultureInfo.InvariantCulture, " volume {0:0.##}", volume) : ""));
 		}
 
 		public void Stop()
