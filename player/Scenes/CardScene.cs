@@ -175,9 +175,7 @@ namespace Player
 			coin.coinText = Label("Coin", canvas);
 			var cards = manager.AddComponent<CardManager>();
 
-			var home = Base("PlayerBase", PlayerUnit, -10f);
-			home.AddComponent<PlayerController>();
-			home.GetComponent<UnitLifeComponent>().maxLife = 500f;
+			Base("PlayerBase", PlayerUnit, -10f).AddComponent<PlayerController>();
 			Base("EnemyBase", EnemyUnit, 10f).AddComponent<EnemySpawnManager>();
 
 			var levelUp = Node("LevelUp", canvas).AddComponent<BaseCampLevelUpComponent>();
@@ -284,13 +282,16 @@ namespace Player
 			Dialog("ConfirmDialog", overlays);
 		}
 
-		static GameObject Base(string name, int layer, float x)
+		/// <summary>
+		/// A base of 500 life with its label; the enemy base's life comes from the stage file in a battle.
+		/// </summary>
+		internal static GameObject Base(string name, int layer, float x)
 		{
 			var o = Place(new GameObject(name), x);
 			o.tag = "BaseCamp";
 			o.layer = layer;
 			o.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-			o.AddComponent<UnitLifeComponent>();
+			o.AddComponent<UnitLifeComponent>().maxLife = 500f;
 			o.AddComponent<UnitLifeUIComponent>().uiPrefab = lifeLabel;
 			return o;
 		}

@@ -76,19 +76,8 @@ namespace Player
 			clip.AddComponent<Animator>().AddEvent("", 0.1f, "OnFinishAnimation");
 			clip.AddComponent<GameStartAnimationController>();
 			Manager(canvas);
-			Base("PlayerBase", "PlayerUnit", -10f).AddComponent<PlayerController>();
-			Base("EnemyBase", "EnemyUnit", 10f).AddComponent<EnemyTestSpawnController>().prefabs = enemy;
-		}
-
-		static GameObject Base(string name, string layer, float x)
-		{
-			var o = new GameObject(name);
-			o.transform.position = new Vector3(x, 0f, 0f);
-			o.tag = "BaseCamp";
-			o.layer = LayerMask.NameToLayer(layer);
-			o.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
-			o.AddComponent<UnitLifeComponent>().maxLife = 500f;
-			return o;
+			CardScene.Base("PlayerBase", LayerMask.NameToLayer("PlayerUnit"), -10f).AddComponent<PlayerController>();
+			CardScene.Base("EnemyBase", LayerMask.NameToLayer("EnemyUnit"), 10f).AddComponent<EnemyTestSpawnController>().prefabs = enemy;
 		}
 	}
 }
