@@ -56,7 +56,7 @@ public class CardDetailController : MonoBehaviour, IOverlayUIContorller
         SetCardInfoText("UnitLife/Value", string.Empty + (int)unit.GetComponent<UnitLifeComponent>().maxLife);
 
         //attack range
-        SetCardInfoText("UnitRange/Value", string.Empty + unit.transform.FindChild("AttackRange").GetComponent<BoxCollider2D>().size.x);
+        SetCardInfoText("UnitRange/Value", string.Empty + (int)unit.transform.FindChild("AttackRange").GetComponent<BoxCollider2D>().size.x);
 
         //move speed
         SetCardInfoText("UnitAgility/Value", string.Empty + (int)(unit.GetComponent<UnitMoveController>().speed * 10f));

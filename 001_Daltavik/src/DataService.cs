@@ -176,8 +176,9 @@ public class DataService
                 });
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogException(e);
         }
         
     }

@@ -64,7 +64,10 @@ public class EnemySpawnManager : MonoBehaviour {
 					if(v.Length > 9)
 					{
 						d.magicDefense = float.Parse(v[9]);
-						d.magicAttack = float.Parse(v[10]);
+						if(v.Length > 10)
+						{
+							d.magicAttack = float.Parse(v[10]);
+						}
 					}
 
 					// Enemies are created up front and kept inactive until their time.

@@ -46,8 +46,8 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 		}
 
 		/// <summary>
-		/// Writes to TblUserUnit as a side effect: a first copy inserts a row with num set to the
-		/// card count, a repeat copy raises the stored level by num, capped at 99.
+		/// Writes to TblUserUnit as a side effect: a first copy inserts a row at level 1, a repeat
+		/// copy raises the stored level by num, capped at 99.
 		/// </summary>
 		public static GetCardData CreateGetCardDataAndSave(GameUtils.GetCardData unit, string title, Func<Action> onBack, bool isVideo = false) {
 			var connection = DataService.instance.connection;
@@ -64,13 +64,12 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 				isNew = true;
 
 				// データベースに登録
-				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = unit.unit.unit_id, num = unit.num,  is_new = isNew };
+				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = unit.unit.unit_id, num = 1,  is_new = isNew };
 				connection.Insert(unitObj);
 			} else {
 				connection.Trace = true;
 				var o = connection.Table<Daltavik.Database.Schema.MstUnitLevelParameter>();
-				// The stored num is used as the current level here, while a first insert stores
-				// the card count in num; the two only match when num was 1.
+				// The stored num is the current level.
 				before = o.Where(v => v.unit_id == unit.unit.unit_id &&  v.level == beforeUnit.num).FirstOrDefault();
 				// 99上限
 				var max = 99;

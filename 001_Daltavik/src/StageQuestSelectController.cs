@@ -25,6 +25,7 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 
 	GameObject questView;
 	GameObject stageView;
+	System.IDisposable videoAdCheck;
 
 	public Button VideoAdButton;
 
@@ -92,8 +93,11 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 		GameObject.Find("StageSelect").GetComponent<ScrollRect>().verticalNormalizedPosition = 0;
 
 		// Every 30 frames the video ad button state is checked again, until this object is
-		// destroyed.
-		Observable.EveryUpdate()
+		// destroyed or the next Show replaces the check.
+		if (videoAdCheck != null) {
+			videoAdCheck.Dispose();
+		}
+		videoAdCheck = Observable.EveryUpdate()
 			.Skip(30)
 			.FirstOrDefault()
 			.RepeatUntilDestroy(gameObject)

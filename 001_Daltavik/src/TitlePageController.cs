@@ -89,12 +89,15 @@ public class TitlePageController : MonoBehaviour, IUIPageController
     }
 
     /// <summary>
-    /// Looks up GameDataManager with no null check, so it requires the tagged object to be in the
-    /// scene.
+    /// With no tagged GameDataManager in the scene there was no battle, so nothing is offered.
     /// </summary>
     private void ShowSharingViewIfNeeded()
     {
         var manager = GameObject.FindGameObjectWithTag("GameDataManager");
+        if (manager == null)
+        {
+            return;
+        }
         var gdm = manager.GetComponent<GameDataManager>();
 
         // クリアしたらシェアポップアップを出す
@@ -243,7 +246,7 @@ public class TitlePageController : MonoBehaviour, IUIPageController
                     // hidden.
                     UIManager.instance.HideLoading(() =>
                     {
-                        UIManager.instance.ShowDialog("Errorが発生しました.¥nstatus_code: " + res.status_code.ToString(), null);
+                        UIManager.instance.ShowDialog("Errorが発生しました.\nstatus_code: " + res.status_code.ToString(), null);
                     });
                     yield break;
                 }
@@ -260,7 +263,7 @@ public class TitlePageController : MonoBehaviour, IUIPageController
                 {
                     UIManager.instance.HideLoading(() =>
                     {
-                        UIManager.instance.ShowDialog("Errorが発生しました.¥nstatus_code: " + res.status_code.ToString(), null);
+                        UIManager.instance.ShowDialog("Errorが発生しました.\nstatus_code: " + res.status_code.ToString(), null);
                     });
                     yield break;
                 }
@@ -277,7 +280,7 @@ public class TitlePageController : MonoBehaviour, IUIPageController
                 {
                     UIManager.instance.HideLoading(() =>
                     {
-                        UIManager.instance.ShowDialog("Errorが発生しました.¥nstatus_code: " + res.status_code.ToString(), null);
+                        UIManager.instance.ShowDialog("Errorが発生しました.\nstatus_code: " + res.status_code.ToString(), null);
                     });
                     yield break;
                 }

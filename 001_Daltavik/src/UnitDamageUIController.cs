@@ -40,6 +40,11 @@ public class UnitDamageUIController : MonoBehaviour
 
     private IEnumerator StartOnDamage(int damage, Color color)
     {
+        // Without WorldCanvas there is nowhere to show the number.
+        if (this.worldCanvas == null)
+        {
+            yield break;
+        }
         // Generate UI
         var uiTextGameObject = Instantiate(uiPrefab);
         RectTransform uiTextRectTransform = uiTextGameObject.GetComponent<RectTransform>();

@@ -23,8 +23,8 @@ public class UnitEventController : MonoBehaviour {
         var coroutine = gameObject.GetComponent<UnitAttackController>().coroutine;
         if (coroutine != null) {
             // Disabling the attack component does not stop coroutines it already started, so the
-            // stored coroutine is stopped explicitly.
-            StopCoroutine(coroutine);
+            // stored coroutine is stopped explicitly, on the component that started it.
+            gameObject.GetComponent<UnitAttackController>().StopCoroutine(coroutine);
         }
 
 		gameObject.GetComponent<UnitLifeComponent>().enabled = false;

@@ -46,10 +46,10 @@ public class VideoAdUIController : MonoBehaviour, IUIPageController {
 
 
 	public void ShowVideoAd() {
-		// Button stays disabled after one press to prevent repeated rewards.
-		button.interactable = false;
 		// 動画広告が見れたので、動画広告
 		if (VideoAdvertisement.IsRewardVideoReady()) {
+			// Button stays disabled once a video plays, to prevent repeated rewards.
+			button.interactable = false;
 			SoundManager.instance.SetBGMVolume(0.0f);
 			// リワード動画を再生する
 			VideoAdvertisement.ShowRewardVideo((ShowResult a) => {

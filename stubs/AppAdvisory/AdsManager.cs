@@ -1,4 +1,4 @@
-// Stand-in for AppAdvisory.Ads (ad mediation): AdsManager, plain: always ready, shows end at once; interstitials are counted.
+// Stand-in for AppAdvisory.Ads (ad mediation): AdsManager, plain: ready (a test may say a video is not), shows end at once; interstitials are counted.
 using System;
 using UnityEngine;
 
@@ -16,6 +16,9 @@ namespace AppAdvisory.Ads
 		// How many interstitials were shown (tests read and reset it).
 		public static int interstitialsShown;
 
+		// Whether a rewarded video is ready (tests set it).
+		public static bool rewardedVideoReady = true;
+
 		public AdIds adIds = new AdIds();
 
 		public bool IsReadyInterstitial()
@@ -31,7 +34,7 @@ namespace AppAdvisory.Ads
 
 		public bool IsReadyRewardedVideo()
 		{
-			return true;
+			return rewardedVideoReady;
 		}
 
 		public void ShowRewardedVideo(Action<bool> callback)

@@ -69,7 +69,8 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
+		// Only the script that started a coroutine stops it.
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine && c.owner == this); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.routine == routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
 	}

@@ -154,7 +154,43 @@ namespace Daltavik.Tests
 			Assert.Equal(life - 60f, other.GetLife());
 			Play.Do("wait 2");
 			Assert.Null(GameObject.Find("Fireball(Clone)"));
+			// The dead enemy's life label went with it.
+			Assert.Equal(Object.FindObjectsOfType<UnitLifeUIComponent>().Length, Object.FindObjectsOfType<UnityEngine.UI.Text>().Count(t => t.name == "LifeLabel(Clone)"));
 			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
+		public void AUnitThatDiesWhileItsBlowIsComingLandsNoHit()
+		{
+			StartWithOneOfEach();
+			TapCard("Soldier");
+			var soldier = Play.Find("Soldier(Clone)").GetComponent<UnitAttackController>();
+			for (int i = 0; i < 400 && !soldier.attacking; i++)
+			{
+				Play.Do("wait 0.05");
+			}
+			var goblin = Play.Find("Goblin(Clone)").GetComponent<UnitLifeComponent>();
+			var life = goblin.GetLife();
+			soldier.GetComponent<UnitLifeComponent>().ChangeLife(1000f, 0f);
+
+			Play.Do("wait 0.5");
+			Assert.Equal(life, goblin.GetLife());
+		}
+
+		[Fact]
+		public void AStageRowWithMagicDefenseAndNoMagicAttackLoads()
+		{
+			Play.Start();
+			var text = "400\n3,1,Goblin,8,60,1,0.8,3,1,5";
+			Engine.RegisterResource("Stage/magic", (TextAsset)System.Activator.CreateInstance(typeof(TextAsset), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { System.Text.Encoding.UTF8.GetBytes(text), "magic" }, null));
+			var quest = Play.Quest(1, 1);
+			quest.script = "magic";
+			GameDataManager.instance.quest = quest;
+			Engine.LoadScene("Card");
+			Play.Do("wait 6");
+
+			Assert.Equal(5f, Play.Find("Goblin(Clone)").GetComponent<UnitLifeComponent>().magicDefense);
+			Assert.Equal(400f, GameObject.Find("EnemyBase").GetComponent<UnitLifeComponent>().maxLife);
 		}
 
 		[Fact]

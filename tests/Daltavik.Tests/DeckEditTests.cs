@@ -107,10 +107,11 @@ namespace Daltavik.Tests
 		public void ALongPressShowsTheCardAtItsLevelAndDoesNotClick()
 		{
 			Play.Start();
+			DataService.instance.connection.Execute("UPDATE m_unit_level_parameter SET range = ? WHERE unit_id = ? AND level = ?", 2.5, 7, 3);
 			Open();
 			const string info = "Canvas/Overlays/CardDetail/Info/";
 
-			// Soldier, 3 owned: level 3.
+			// Soldier, 3 owned: level 3, its fractional range shown whole.
 			Press("HaveCards", 0, "hold");
 			Assert.Equal(Resources.Load<GameObject>("Prefabs/Unit/Soldier").GetComponent<UnitCardComponent>().unitName, Play.Text(info + "Name"));
 			Assert.Equal("Lv.3", Play.Text(info + "Level"));
@@ -120,6 +121,7 @@ namespace Daltavik.Tests
 			Assert.Equal("4", Play.Text(info + "UnitDefense/Value"));
 			Assert.Equal("<color=#91A2F7>0</color>", Play.Text(info + "UnitMDef/Value"));
 			Assert.Equal("10", Play.Text(info + "UnitAgility/Value"));
+			Assert.Equal("2", Play.Text(info + "UnitRange/Value"));
 			Assert.Equal(new[] { true, false, false }, Play.Find(info + "Rarity").transform.Children().Select(t => t.GetComponent<Toggle>().interactable).ToArray());
 			Assert.Equal("20/20", Play.Text(Page + "background/Save/CardNum"));
 			Assert.Equal("x3", Cards("DeckCards", "Num")[0]);

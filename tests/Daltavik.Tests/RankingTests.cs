@@ -66,7 +66,7 @@ namespace Daltavik.Tests
 				Engine.lines.Clear();
 				Play.Do("tap Canvas/Pages/Title/Ranking", "wait 1");
 
-				Assert.Equal("Errorが発生しました.¥nstatus_code: 400", Play.Text("Canvas/Overlays/Dialog/Text"));
+				Assert.Equal("Errorが発生しました.\nstatus_code: 400", Play.Text("Canvas/Overlays/Dialog/Text"));
 				Assert.Empty(LobiRankingAPIBridge.scores);
 				Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[ranking]"));
 				Assert.Equal(-1f, PlayerPrefs.GetFloat("RANKING_normal_total_time", -1f));

@@ -23,11 +23,13 @@ namespace Daltavik.Tests
 		public void AFirstThreeStarWinSavesANewCardALevelUpAndOffersTheVideoCard()
 		{
 			Play.Start();
+			DataService.instance.connection.Execute("UPDATE m_get_card_data SET num = ? WHERE id = ?", 3, 1);
 			Play.EndBattle(Play.Quest(1, 1), true);
 			Play.Do("wait 1.5");
 			Assert.True(Play.Printed("[sound] play CardGet") && Play.Printed("[sound] play Card"));
 
-			// Both cards are saved as the page opens: the knight is new at level 1, the soldier goes from 3 to 4.
+			// Both cards are saved as the page opens: the knight, three copies, is new at level 1, the soldier goes
+			// from 3 to 4.
 			Assert.Equal((1, 4), (Level(21), Level(7)));
 			Play.Do(Next);
 			Assert.Equal(("クリア報酬！", "カード獲得！！", "Knight", "Lv1"), (Text("Title"), Text("DialogTitle"), Text("UnitName"), Text("Level")));
@@ -43,6 +45,17 @@ namespace Daltavik.Tests
 			// Three stars with the countdown at 0: the video page, and the countdown set anew.
 			Play.Do(Close);
 			Assert.InRange(PlayerPrefs.GetInt("VIDEOAD"), 0, 4);
+			// With no video ready a tap leaves the button for a later try.
+			AdsManager.rewardedVideoReady = false;
+			try
+			{
+				Play.Do("tap Canvas/Pages/VideoAd/Show");
+			}
+			finally
+			{
+				AdsManager.rewardedVideoReady = true;
+			}
+			Assert.True(Play.Find("Canvas/Pages/VideoAd/Show").GetComponent<UnityEngine.UI.Button>().interactable);
 			Play.Do("tap Canvas/Pages/VideoAd/Show");
 			Assert.True(Play.Printed("[ad] video rewardedVideo"));
 			Assert.False(Play.Find("Canvas/Pages/VideoAd/Show").GetComponent<UnityEngine.UI.Button>().interactable);

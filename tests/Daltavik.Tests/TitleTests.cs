@@ -25,6 +25,18 @@ namespace Daltavik.Tests
 		}
 
 		[Fact]
+		public void TheTitleOpensWithNoGameDataManagerInTheScene()
+		{
+			Play.Start();
+			GameObject.FindGameObjectWithTag("GameDataManager").tag = "Untagged";
+			Engine.LoadScene("Title");
+			Engine.Run(0.5f);
+
+			Assert.NotNull(Play.Find("Canvas/Pages/Title"));
+			Assert.DoesNotContain(Engine.lines, l => l.StartsWith("[exception]"));
+		}
+
+		[Fact]
 		public void ATotalTimeShowsOnlyForAClearedBand()
 		{
 			Play.Start();

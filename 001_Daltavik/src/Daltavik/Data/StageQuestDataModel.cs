@@ -78,8 +78,8 @@ namespace Daltavik.Data
 			var uncleardQuests= DataService.instance.connection.Query<MstQuest> ("SELECT * FROM m_quest WHERE clear_status == 0 AND stage_id = ?", stage.stage_id);
 
 			if (uncleardQuests.Count > 0) {
-				// The uncleared quests come back in database order with no sort applied.
-				clearQuests.Add (uncleardQuests.First ());
+				// The lowest uncleared quest is the next one, whatever order the rows come back in.
+				clearQuests.Add (uncleardQuests.OrderBy (_ => _.quest_id).First ());
 			}
 			return clearQuests;
 		}
