@@ -69,9 +69,9 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 		}
 
-		// Only the script that started a coroutine stops it.
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine && c.owner == this); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.routine == routine); }
+		// Only the script that started a coroutine stops it, whichever way it is named.
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c.owner == this && c == routine); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.owner == this && c.routine == routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
 	}
 }
