@@ -31,19 +31,19 @@ namespace UnityEngine
 			}
 		}
 
-		// The checkout's 001_Daltavik folder, found upward from the current folder or the program's folder.
+		// The checkout's Daltavik folder, found upward from the current folder or the program's folder.
 		public static string dataPath
 		{
 			get
 			{
 				foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory }) {
 					for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent) {
-						if (Directory.Exists(Path.Combine(dir.FullName, "001_Daltavik", "src"))) {
-							return Path.Combine(dir.FullName, "001_Daltavik");
+						if (Directory.Exists(Path.Combine(dir.FullName, "Daltavik", "src"))) {
+							return Path.Combine(dir.FullName, "Daltavik");
 						}
 					}
 				}
-				return Path.GetFullPath("001_Daltavik");
+				return Path.GetFullPath("Daltavik");
 			}
 		}
 
