@@ -32,7 +32,7 @@ public class CardManager : SingletonMonoBehavibour<CardManager> {
 		playerBase = FindObjectOfType<PlayerController>().transform;
 
 		// 選択中のデッキ、空なら初期デッキ
-		int deckIndex = SingletonMonoBehavibour<MultipleDeckManager>.instance.index;
+		int deckIndex = MultipleDeckManager.instance.index;
 		var rows = PlayerCardDataModel.GetDeck(deckIndex).ToList();
 		if (rows.Count == 0) {
 			rows = PlayerCardDataModel.GetInitialDeck(deckIndex).ToList();
@@ -89,7 +89,7 @@ public class CardManager : SingletonMonoBehavibour<CardManager> {
 		}
 		coinData.coin.Value = costController.CulcurateCost(coinData.coin.Value);
 
-		GameObject unit = Instantiate(card.data) as GameObject;
+		GameObject unit = Instantiate(card.data);
 		unit.transform.position = playerBase.position;
 		GameUtils.SetUnitParameter(unit, PlayerCardDataModel.LoadMstUnitLevelParameter(hand[card.index]));
 		unitLifeCache.Add(unit.GetInstanceID(), unit.GetComponent<UnitLifeComponent>());

@@ -63,7 +63,7 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
                 tblUserUnit = v
             }).ToList();
 
-        int index = SingletonMonoBehavibour<MultipleDeckManager>.instance.index;
+        int index = MultipleDeckManager.instance.index;
 
         var deck = PlayerCardDataModel.GetDeck(index);
 
@@ -339,7 +339,7 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
         {
             var userDeck = new TblUserDeck();
 
-            userDeck.deck_id = SingletonMonoBehavibour<MultipleDeckManager>.instance.index;
+            userDeck.deck_id = MultipleDeckManager.instance.index;
             userDeck.num = 1;
             userDeck.unit_id = arg.unit.unit_id;
 

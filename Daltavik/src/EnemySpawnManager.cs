@@ -75,7 +75,7 @@ public class EnemySpawnManager : MonoBehaviour {
 					GameObject enemy = Instantiate( enemyResource) as GameObject;
 					enemy.SetActive(false);
 
-					SingletonMonoBehavibour<CardManager>.instance.unitLifeCache.Add (enemy.GetInstanceID (), enemy.GetComponent<UnitLifeComponent>());
+					CardManager.instance.unitLifeCache.Add (enemy.GetInstanceID (), enemy.GetComponent<UnitLifeComponent>());
 
 					d.instance = enemy;
 					dataList.Add( d);

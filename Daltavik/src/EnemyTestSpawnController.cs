@@ -24,7 +24,7 @@ public class EnemyTestSpawnController : MonoBehaviour {
 		}
 	}
 	void SpawnEnemy() {
-		GameObject prefab = (GameObject)Instantiate (prefabs);
+		GameObject prefab = Instantiate (prefabs);
 		prefab.transform.position = transform.position;
 		prefab.GetComponent<UnitMoveController> ().direction = new Vector3 (-1f, 0f, 0f);
 		prefab.transform.localScale = new Vector3 (1f, 1f, 1f);

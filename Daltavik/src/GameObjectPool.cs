@@ -27,14 +27,14 @@ public abstract class GameObjectPool : MonoBehaviour {
     public GameObject GetGameObject(GameObject prefab) {
         // Reuses the first inactive child as it is, so it stays inactive and skips Initialize, and
         // the caller activates it.
-        List<GameObject> children = this.thisTransform.transform.Children();
+        List<GameObject> children = this.thisTransform.Children();
         foreach (GameObject child in children) {
             if (!child.activeInHierarchy) {
                 return child;
             }
         }
 
-        GameObject gameObject = Instantiate(prefab) as GameObject;
+        GameObject gameObject = Instantiate(prefab);
         this.Initialize(gameObject);
         gameObject.transform.SetParent(this.thisTransform);
 

@@ -8,12 +8,12 @@ public class MultipleDeckView : MonoBehaviour {
     void Start()
     {
         // Shows the deck in use when the screen opens.
-        this.text.text = string.Format("デッキ{0}選択中", SingletonMonoBehavibour<MultipleDeckManager>.instance.index.ToString());
+        this.text.text = string.Format("デッキ{0}選択中", MultipleDeckManager.instance.index.ToString());
     }
 
     public void OnClick()
     {
-        int index = SingletonMonoBehavibour<MultipleDeckManager>.instance.Increment();
+        int index = MultipleDeckManager.instance.Increment();
         // Shows the deck number returned by Increment after the switch.
         this.text.text = string.Format("デッキ{0}選択中", index.ToString());
     }

@@ -64,7 +64,7 @@ public class OptionOverlayComponent : BaseOverlayComponent,IOverlayUIContorller 
 	}
 
 	public void OnClickVideoList(){
-		SingletonMonoBehavibour<VideoRecording>.instance.PresentVideoList ();
+		VideoRecording.instance.PresentVideoList ();
 	}
 
 	/// <summary>

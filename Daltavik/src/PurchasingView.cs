@@ -34,7 +34,7 @@ public class PurchasingView : MonoBehaviour {
 		children.ForEach (child => Destroy (child));
 		
 		foreach (var item in list) {
-			var item2 = Instantiate (listItemPrefab) as GameObject;
+			var item2 = Instantiate (listItemPrefab);
 			var item3 = item;
 			var lView = item2.GetComponent<ListItemView> ();
 			lView.SetOnClickListener (() => {

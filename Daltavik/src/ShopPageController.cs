@@ -23,7 +23,7 @@ public class ShopPageController : MonoBehaviour, IUIPageController {
 	public void OnClickRestore(){
 		SoundManager.instance.PlaySE(SoundManager.SEData.Decide, 0);
 
-		if (!SingletonMonoBehavibour<NetworkConnection>.instance.IsConnected ()) {
+		if (!NetworkConnection.instance.IsConnected ()) {
 			UIManager.instance.ShowDialog ("ネットワークにつながっておりません。");
 			return;
 		}

@@ -57,7 +57,7 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 		var stageList = StageQuestDataModel.GetStages(arg);
 	
 		stageList.ForEach (_ => {
-			var stageObj = (GameObject)Instantiate(stagePrefab);
+			var stageObj = Instantiate(stagePrefab);
 			stageObj.transform.SetParent(stageContent.transform,false);
 			
 			stageObj.transform.FindChild("Name").GetComponent<Text>().text = _.name;
@@ -79,7 +79,7 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 
 		// With only stage 1 listed, a tap hint is added and the layout tightened to fit it.
 		if (stageList.Count == 1 && stageList [0].stage_id == 1) {
-			var tap = (GameObject)Instantiate (tapPrefab);
+			var tap = Instantiate (tapPrefab);
 			tap.transform.SetParent (stageContent.transform,false);
 			var stageVertical = stageContent.GetComponent<VerticalLayoutGroup> ();
 			stageVertical.spacing = -30;
@@ -170,7 +170,7 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 		
 		questContent.transform.Children ().ForEach (a => Destroy (a.gameObject));
 		list.ForEach (_ => {
-			var stageObj = (GameObject)Instantiate(questPrefab);
+			var stageObj = Instantiate(questPrefab);
 			stageObj.transform.SetParent(questContent.transform,false);
 			
 			stageObj.transform.FindChild("Name").GetComponent<Text>().text = _.name;

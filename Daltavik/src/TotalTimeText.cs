@@ -12,15 +12,15 @@ public class TotalTimeText : MonoBehaviour {
 	void Start(){
 
 		if (difficulty == Difficulty.Normal) {
-			SingletonMonoBehavibour<TotalTimeStore>.instance.UpdateNormalTotalTime();
+			TotalTimeStore.instance.UpdateNormalTotalTime();
 		}
 
 		if (difficulty == Difficulty.Hard) {
-			SingletonMonoBehavibour<TotalTimeStore>.instance.UpdateHardTotalTime();
+			TotalTimeStore.instance.UpdateHardTotalTime();
 		}
 
 		if (difficulty == Difficulty.Ex) {
-			SingletonMonoBehavibour<TotalTimeStore>.instance.UpdateExTotalTime();
+			TotalTimeStore.instance.UpdateExTotalTime();
 		}
 		UpdateText ();
 	}
@@ -42,7 +42,7 @@ public class TotalTimeText : MonoBehaviour {
 			data = StageQuestDataConstants.endNormalStageQuestData;
 			isCleared = StageQuestDataModel.IsCleard(data.stageId , data.questId);
 			if(isCleared){
-				time = SingletonMonoBehavibour<TotalTimeStore>.instance.normalTotalTime;
+				time = TotalTimeStore.instance.normalTotalTime;
 			}
 
 			break;
@@ -51,7 +51,7 @@ public class TotalTimeText : MonoBehaviour {
 			data = StageQuestDataConstants.endHardStageQuestData;
 			isCleared = StageQuestDataModel.IsCleard(data.stageId , data.questId);
 			if(isCleared){
-				time = SingletonMonoBehavibour<TotalTimeStore>.instance.hardTotalTime;
+				time = TotalTimeStore.instance.hardTotalTime;
 			}
 
 			break;
@@ -60,7 +60,7 @@ public class TotalTimeText : MonoBehaviour {
 			data = StageQuestDataConstants.endExStageQuestData;
 			isCleared = StageQuestDataModel.IsCleard(data.stageId , data.questId);
 			if(isCleared){
-				time = SingletonMonoBehavibour<TotalTimeStore>.instance.exTotalTime;
+				time = TotalTimeStore.instance.exTotalTime;
 			}
 			break;
 		}
