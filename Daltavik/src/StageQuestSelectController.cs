@@ -183,11 +183,10 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 				// The New mark is cleared in the database after being shown once.
 				DataService.instance.connection.InsertOrReplace(_);
 			}
-			// clear_status is a bit mask: bits 1, 2 and 4 enable the first, second and third star;
-			// 5 enables stars one and three.
-			stageObj.transform.FindChild ("Stars").Children () [0].GetComponent<Toggle> ().interactable = (_.clear_status & 1) != 0;
-			stageObj.transform.FindChild ("Stars").Children () [1].GetComponent<Toggle> ().interactable = (_.clear_status & 2) != 0;
-			stageObj.transform.FindChild ("Stars").Children () [2].GetComponent<Toggle> ().interactable = (_.clear_status & 4) != 0;
+			// clear_status is a ClearStatus bit mask: each of the three bits enables its star.
+			stageObj.transform.FindChild ("Stars").Children () [0].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.Cleared) != 0;
+			stageObj.transform.FindChild ("Stars").Children () [1].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.NoDamege) != 0;
+			stageObj.transform.FindChild ("Stars").Children () [2].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.ClearTargetTime) != 0;
 			
 			stageObj.GetComponent<Button>().onClick.AddListener(()=>{
 				SoundManager.instance.PlaySE(SoundManager.SEData.Decide, 0);
@@ -195,10 +194,10 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 				gameDataManager.quest = _;
 				gameDataManager.storyFile = _.start_story;
 
-				// The start story plays on a first clear attempt or when ShowStory is 1; otherwise
-				// the battle loads directly.
+				// The start story plays on a first clear attempt or when the story is always shown;
+				// otherwise the battle loads directly.
 				var isFirst = _.clear_status == 0;
-				var showStory = PlayerPrefs.GetInt("ShowStory") == 1;
+				var showStory = OptionData.GetAlwaysShowStory();
 				if(!string.IsNullOrEmpty(_.start_story) && (isFirst || showStory)){
 					FindObjectOfType<GameDataManager>().moveType = Daltavik.Story.MoveType.Battle;
 					Application.LoadLevel("Story");
