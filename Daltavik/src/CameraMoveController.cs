@@ -42,22 +42,22 @@ public class CameraMoveController : MonoBehaviour {
 			.Select(_ => Camera.main)
 			.Subscribe(a=> {
 				//カメラのビューポートの座標を取得
-				var newLeftLimitTransform = a.WorldToViewportPoint(leftLimit.transform.position);
-				var newRightLimitTransform = a.WorldToViewportPoint(rightLimit.transform.position);
+				var leftLimitViewport = a.WorldToViewportPoint(leftLimit.transform.position);
+				var rightLimitViewport = a.WorldToViewportPoint(rightLimit.transform.position);
 
 				// When both limits are already inside the safe zone, the view is wider than the
 				// field, so the camera centres between them.
-				if(newLeftLimitTransform.x > cameraMoveLimitOffsset && newRightLimitTransform.x < 1f - cameraMoveLimitOffsset){
+				if(leftLimitViewport.x > cameraMoveLimitOffsset && rightLimitViewport.x < 1f - cameraMoveLimitOffsset){
 					var mid = (rightLimit.transform.position + leftLimit.transform.position) / 2f;
 					a.transform.SetPositionX (mid.x);
-				}else if(newLeftLimitTransform.x > cameraMoveLimitOffsset){
-					var left2 = a.ViewportToWorldPoint (left).x; //カメラ左側
+				}else if(leftLimitViewport.x > cameraMoveLimitOffsset){
+					var cameraLeft = a.ViewportToWorldPoint (left).x; //カメラ左側
 					// Shifts the camera so the left limit lands exactly at the left safe-zone
 					// edge.
-					a.transform.Translate (leftLimit.transform.position.x - left2,0,0);
-				} else if (newRightLimitTransform.x < 1f - cameraMoveLimitOffsset){
-					var right2 = a.ViewportToWorldPoint (right).x; //カメラ右側
-					a.transform.Translate (rightLimit.transform.position.x - right2,0,0);
+					a.transform.Translate (leftLimit.transform.position.x - cameraLeft,0,0);
+				} else if (rightLimitViewport.x < 1f - cameraMoveLimitOffsset){
+					var cameraRight = a.ViewportToWorldPoint (right).x; //カメラ右側
+					a.transform.Translate (rightLimit.transform.position.x - cameraRight,0,0);
 				}
 			}).AddTo(gameObject);
 	}

@@ -20,11 +20,11 @@ public class DataService
 
     private SQLiteConnection _connection;
 
-    public DataService(string DatabaseName)
+    public DataService(string databaseName)
     {
         var dbPath = string.Empty;
 
-        dbPath = Path.Combine(GetAndroidFileDir(), DatabaseName);
+        dbPath = Path.Combine(GetAndroidFileDir(), databaseName);
 
         // マスターDB更新チェック
         if (!File.Exists(dbPath))
@@ -32,11 +32,11 @@ public class DataService
             // アプリケーションのバージョンを保存
             PlayerPrefs.SetString(APP_VERSION_KEY, ApplicatioVersion.version);
             // master db作成
-            WWW wwwMasterDataDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + DatabaseName);
+            WWW wwwMasterDataDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + databaseName);
             // Busy-waits on the main thread until the jar read finishes; the constructor blocks
             // for the whole copy.
             while (!wwwMasterDataDB.isDone) { }
-            dbPath = Path.Combine(GetAndroidFileDir(), DatabaseName);
+            dbPath = Path.Combine(GetAndroidFileDir(), databaseName);
             File.WriteAllBytes(dbPath, wwwMasterDataDB.bytes);
         }
 
@@ -197,13 +197,13 @@ public class DataService
     /// </summary>
     string GetAndroidFileDir()
     {
-        using (var UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                using (var externalFilesDir = currentActivity.Call<AndroidJavaObject>("getFilesDir"))
+                using (var filesDir = currentActivity.Call<AndroidJavaObject>("getFilesDir"))
                 {
-                    return externalFilesDir.Call<string>("getCanonicalPath");
+                    return filesDir.Call<string>("getCanonicalPath");
                 }
             }
         }
@@ -211,13 +211,13 @@ public class DataService
 
     public static string GetInnerPersistentDataPath()
     {
-        using (var UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                using (var externalFilesDir = currentActivity.Call<AndroidJavaObject>("getFilesDir"))
+                using (var filesDir = currentActivity.Call<AndroidJavaObject>("getFilesDir"))
                 {
-                    return externalFilesDir.Call<string>("getCanonicalPath");
+                    return filesDir.Call<string>("getCanonicalPath");
                 }
             }
         }

@@ -208,22 +208,22 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
 
 			//onClick
             int capturedIndex = index;
-			ExtButton tempButton = obj.GetComponent<ExtButton>();
+			ExtButton button = obj.GetComponent<ExtButton>();
 
-            tempButton.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
             {
-                var argc = new ClickArgument();
+                var arg = new ClickArgument();
 
-                argc.unitPrefab = unit;
-                argc.unit = mu;
-                argc.index = capturedIndex;
+                arg.unitPrefab = unit;
+                arg.unit = mu;
+                arg.index = capturedIndex;
 
-				SendMessage(methodName, argc);
+				SendMessage(methodName, arg);
             });
 
             if (setLongPressed)
             {
-                tempButton.onLongPressed.AddListener(() =>
+                button.onLongPressed.AddListener(() =>
                 {
                     var argLongTouch = new ClickArgument();
 
@@ -240,9 +240,9 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
             obj.transform.FindChild("Image").GetComponent<Image>().sprite = unit.GetComponent<UnitCardComponent>().card;
 
             //num
-            var defCard = deck.Find(a => a.mstUnit.unit_id == v.mstUnit.unit_id);
+            var deckCard = deck.Find(a => a.mstUnit.unit_id == v.mstUnit.unit_id);
             // Copies already in the deck are taken off the owned count shown below.
-            var currentNum = (defCard != null && defCard.tblUserDeck != null) ? defCard.tblUserDeck.num : 0;
+            var currentNum = (deckCard != null && deckCard.tblUserDeck != null) ? deckCard.tblUserDeck.num : 0;
 
             // Remaining copies, for example 4 owned and 3 in the deck shows x1.
             obj.transform.FindChild("Num").GetComponent<Text>().text = string.Format("x{0}", v.tblUserUnit.num - currentNum);
@@ -280,23 +280,23 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
 			// onClicl
             int capturedIndex = index;
 
-			ExtButton tempButton = obj.GetComponent<ExtButton>();
+			ExtButton button = obj.GetComponent<ExtButton>();
 
-            tempButton.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
             {
-                var argc = new ClickArgument();
+                var arg = new ClickArgument();
 
-                argc.unitPrefab = unit;
-                argc.unit = mu;
-                argc.index = capturedIndex;
-                argc.num = v.tblUserDeck.num;
+                arg.unitPrefab = unit;
+                arg.unit = mu;
+                arg.index = capturedIndex;
+                arg.num = v.tblUserDeck.num;
 
-				SendMessage(methodName, argc);
+				SendMessage(methodName, arg);
             });
 
             if (setLongPressed)
             {
-                tempButton.onLongPressed.AddListener(() =>
+                button.onLongPressed.AddListener(() =>
                 {
                     var argLongTouch = new ClickArgument();
 
@@ -394,10 +394,10 @@ public class DeckEditPageController : MonoBehaviour, IUIPageController
     {
         SoundManager.instance.PlaySE(SoundManager.SEData.Window);
 
-        var paramter = 
+        var parameter = 
             DataService.instance.connection.Table<MstUnitLevelParameter>().Where(_ => _.unit_id == arg.unit.unit_id && _.level == arg.num).First();
 
-        GameUtils.SetUnitParameter(arg.unitPrefab, paramter);
+        GameUtils.SetUnitParameter(arg.unitPrefab, parameter);
 
         int level =
             DataService.instance.connection.Table<TblUserUnit>().Where(_ => _.unit_id == arg.unit.unit_id).FirstOrDefault().num;

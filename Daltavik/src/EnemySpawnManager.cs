@@ -13,7 +13,7 @@ public class EnemySpawnManager : MonoBehaviour {
 		public float maxLife;
 		public float defense;
 		public float agility;
-		public float toughnes;
+		public float toughness;
 		public float decreaseToughness;
 		public float magicDefense;
 		public float magicAttack;
@@ -57,7 +57,7 @@ public class EnemySpawnManager : MonoBehaviour {
 					d.maxLife = float.Parse(v[4]);
 					d.defense = float.Parse(v[5]);
 					d.agility = float.Parse(v[6]);
-					d.toughnes = float.Parse(v[7]);
+					d.toughness = float.Parse(v[7]);
 					d.decreaseToughness = float.Parse(v[8]);
 
 					// Magic stats are optional columns; without them they stay 0.
@@ -99,7 +99,7 @@ public class EnemySpawnManager : MonoBehaviour {
 			// Only the head is checked, so rows must be in time order, and at most one enemy
 			// spawns per frame.
 			if (d.time <= time) {
-				InstatiateUnit(d);
+				InstantiateUnit(d);
 				dataList.RemoveAt (0);
 			}
 
@@ -108,7 +108,7 @@ public class EnemySpawnManager : MonoBehaviour {
 		}
 	}
 
-	void InstatiateUnit(EnemySpawnData d)
+	void InstantiateUnit(EnemySpawnData d)
 	{
 		GameObject enemy = d.instance;
 		enemy.SetActive (true);
@@ -125,7 +125,7 @@ public class EnemySpawnManager : MonoBehaviour {
 		lifeCntr.defense = d.defense;
 		lifeCntr.magicDefense = d.magicDefense;
 
-		enemy.GetComponent<UnitToughnessComponent> ().maxToughness = d.toughnes;
+		enemy.GetComponent<UnitToughnessComponent> ().maxToughness = d.toughness;
 
 		enemy.GetComponent<UnitMoveController> ().speed = d.agility;
 

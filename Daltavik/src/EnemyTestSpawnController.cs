@@ -24,13 +24,13 @@ public class EnemyTestSpawnController : MonoBehaviour {
 		}
 	}
 	void SpawnEnemy() {
-		GameObject prefab = Instantiate (prefabs);
-		prefab.transform.position = transform.position;
-		prefab.GetComponent<UnitMoveController> ().direction = new Vector3 (-1f, 0f, 0f);
-		prefab.transform.localScale = new Vector3 (1f, 1f, 1f);
-		prefab.layer = LayerMask.NameToLayer("EnemyUnit");
-		prefab.transform.FindChild ("AttackRange").gameObject.layer = LayerMask.NameToLayer ("EnemyAttackRange");
-		prefab.tag = "Enemy";
+		GameObject enemy = Instantiate (prefabs);
+		enemy.transform.position = transform.position;
+		enemy.GetComponent<UnitMoveController> ().direction = new Vector3 (-1f, 0f, 0f);
+		enemy.transform.localScale = new Vector3 (1f, 1f, 1f);
+		enemy.layer = LayerMask.NameToLayer("EnemyUnit");
+		enemy.transform.FindChild ("AttackRange").gameObject.layer = LayerMask.NameToLayer ("EnemyAttackRange");
+		enemy.tag = "Enemy";
 	}
 
 	void OnDeath() {

@@ -34,11 +34,11 @@ public abstract class GameObjectPool : MonoBehaviour {
             }
         }
 
-        GameObject gameObject = Instantiate(prefab);
-        this.Initialize(gameObject);
-        gameObject.transform.SetParent(this.thisTransform);
+        GameObject newObject = Instantiate(prefab);
+        this.Initialize(newObject);
+        newObject.transform.SetParent(this.thisTransform);
 
-        return gameObject;
+        return newObject;
     }
 
     /// <summary>

@@ -49,33 +49,33 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 		/// Writes to TblUserUnit as a side effect: a first copy inserts a row at level 1, a repeat
 		/// copy raises the stored level by num, capped at 99.
 		/// </summary>
-		public static GetCardData CreateGetCardDataAndSave(GameUtils.GetCardData unit, string title, Func<Action> onBack, bool isVideo = false) {
+		public static GetCardData CreateGetCardDataAndSave(GameUtils.GetCardData getData, string title, Func<Action> onBack, bool isVideo = false) {
 			var connection = DataService.instance.connection;
 			// データの存在取得
-			var beforeUnit = connection.Table<Daltavik.Database.Schema.TblUserUnit>().Where(v => v.unit_id == unit.unit.unit_id).FirstOrDefault();
+			var beforeUnit = connection.Table<Daltavik.Database.Schema.TblUserUnit>().Where(v => v.unit_id == getData.unit.unit_id).FirstOrDefault();
 			Daltavik.Database.Schema.MstUnitLevelParameter before;
 			Daltavik.Database.Schema.MstUnitLevelParameter after;
 			bool isNew;
 
 			if (beforeUnit == null) {
 				// なかったら1で固定
-				before = connection.Table<Daltavik.Database.Schema.MstUnitLevelParameter>().Where(v => v.unit_id == unit.unit.unit_id &&  v.level == 1).FirstOrDefault();
+				before = connection.Table<Daltavik.Database.Schema.MstUnitLevelParameter>().Where(v => v.unit_id == getData.unit.unit_id &&  v.level == 1).FirstOrDefault();
 				after = before;
 				isNew = true;
 
 				// データベースに登録
-				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = unit.unit.unit_id, num = 1,  is_new = isNew };
+				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = getData.unit.unit_id, num = 1,  is_new = isNew };
 				connection.Insert(unitObj);
 			} else {
 				connection.Trace = true;
-				var o = connection.Table<Daltavik.Database.Schema.MstUnitLevelParameter>();
+				var parameters = connection.Table<Daltavik.Database.Schema.MstUnitLevelParameter>();
 				// The stored num is the current level.
-				before = o.Where(v => v.unit_id == unit.unit.unit_id &&  v.level == beforeUnit.num).FirstOrDefault();
+				before = parameters.Where(v => v.unit_id == getData.unit.unit_id &&  v.level == beforeUnit.num).FirstOrDefault();
 				// 99上限
 				var max = 99;
 				// Example: stored level 98 plus 3 cards gives min(101, 99) = 99.
-				var level = Mathf.Min(before.level + unit.num, max);
-				after = o.Where(v => v.unit_id == unit.unit.unit_id &&  v.level == level).FirstOrDefault();
+				var level = Mathf.Min(before.level + getData.num, max);
+				after = parameters.Where(v => v.unit_id == getData.unit.unit_id &&  v.level == level).FirstOrDefault();
 
 				// If no parameter row exists for the new level, the card keeps the old level and
 				// the stored level stays unchanged.
@@ -85,11 +85,11 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 				isNew = false;
 				// Update matches on the primary key, so this row must map to an existing user
 				// unit.
-				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = unit.unit.unit_id, num = after.level,  is_new = isNew };
+				var unitObj = new Daltavik.Database.Schema.TblUserUnit() { unit_id = getData.unit.unit_id, num = after.level,  is_new = isNew };
 				connection.Update(unitObj);
 			}
 
-			return new GetCardData(unit.unit, before, after,  title, isNew, onBack, isVideo);
+			return new GetCardData(getData.unit, before, after,  title, isNew, onBack, isVideo);
 		}
 	}
 	private GetCardData data;
@@ -115,12 +115,12 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 		this.dialogTitle.text = data.isNew ? "カード獲得！！" : "カード獲得！レベルアップ！";
 		newImage.gameObject.SetActive(data.isNew);
 		// The unit prefab must exist under Resources/Prefabs/Unit and carry a UnitCardComponent.
-		var c = Resources.Load<GameObject>("Prefabs/Unit/" + data.unit.prefab);
-		this.unitNameText.text = c.GetComponent<UnitCardComponent>().unitName;
+		var unitPrefab = Resources.Load<GameObject>("Prefabs/Unit/" + data.unit.prefab);
+		this.unitNameText.text = unitPrefab.GetComponent<UnitCardComponent>().unitName;
 
 		// レベルを表示する
 		this.level.text = "Lv" + data.after.level;
-		this.card.sprite = c.GetComponent<UnitCardComponent>().card;
+		this.card.sprite = unitPrefab.GetComponent<UnitCardComponent>().card;
 		// Only the first rarity stars stay interactable, e.g. rarity 3 lights stars 0 to 2.
 		stars.transform.Children().Select((v,i) => new { v, i }).ToList().ForEach(p => {
 			// レア度反映
@@ -149,9 +149,9 @@ public class GetCardUIComponent : MonoBehaviour, IOverlayUIContorller {
 		UIManager.instance.HideOverlay();
 
 		// onBack returns the next step to run, or null when that step has already been shown.
-		var a = data.onBack();
-		if (a != null) {
-			a();
+		var next = data.onBack();
+		if (next != null) {
+			next();
 		}
 	}
 

@@ -22,10 +22,10 @@ public class MissingScriptLogFinder : UnityEditor.AssetModificationProcessor
 
 				// Cuts the path from "Assets" on, since the asset database loads by
 				// project-relative path.
-				GameObject obj =  (GameObject)AssetDatabase.LoadMainAssetAtPath(path.Substring(path.IndexOf("Assets")));
+				GameObject prefab =  (GameObject)AssetDatabase.LoadMainAssetAtPath(path.Substring(path.IndexOf("Assets")));
 
 				//子も含めたオブジェクトすべてを対象
-				Transform[] objectComponents = obj.GetComponentsInChildren<Transform>(true);
+				Transform[] objectComponents = prefab.GetComponentsInChildren<Transform>(true);
 				foreach (Transform go in objectComponents) 
 				{
 					//このゲームオブジェクトにアタッチされているコンポーネントをすべて対象

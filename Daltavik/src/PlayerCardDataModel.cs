@@ -82,13 +82,13 @@ public class PlayerCardDataModel {
 	}
 
 	static TblUserDeck CreateInstance(int deckId, int unit_id, int num) {
-		TblUserDeck results = new TblUserDeck ();
+		TblUserDeck result = new TblUserDeck ();
 
-		results.deck_id = deckId;
-		results.unit_id = unit_id;
-		results.num = num;
+		result.deck_id = deckId;
+		result.unit_id = unit_id;
+		result.num = num;
 
-		return results;
+		return result;
 	}
 
 }

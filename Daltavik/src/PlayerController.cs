@@ -6,8 +6,8 @@ public class PlayerController : MonoBehaviour {
 	/// Removes only this component so that the game-over message is sent only once.
 	/// </summary>
 	public void OnDeath() {
-        var quest = GameObject.FindObjectOfType<GameManager>();
-        quest.SendMessage("OnGameOver");
+        var gameManager = GameObject.FindObjectOfType<GameManager>();
+        gameManager.SendMessage("OnGameOver");
         Destroy(this);
 	}
 }

@@ -34,9 +34,9 @@ public class PurchasingView : MonoBehaviour {
 		children.ForEach (child => Destroy (child));
 		
 		foreach (var item in list) {
-			var item2 = Instantiate (listItemPrefab);
-			var item3 = item;
-			var lView = item2.GetComponent<ListItemView> ();
+			var itemObject = Instantiate (listItemPrefab);
+			var product = item;
+			var lView = itemObject.GetComponent<ListItemView> ();
 			lView.SetOnClickListener (() => {
 				purchase.purchasingCallback = (res, receipt) => {
 					if (!res.HasValue) {
@@ -44,7 +44,7 @@ public class PurchasingView : MonoBehaviour {
 						Save (receipt);
 					}
 				};
-				purchase.InitialPurchase (item3);
+				purchase.InitialPurchase (product);
 				
 			});
 			lView.UpdateUI (item);

@@ -160,14 +160,14 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 			};
 		}
 
-		bool condition = (resultData.clearStatus & ClearStatus.Cleared) != 0 &&
+		bool allStarsCleared = (resultData.clearStatus & ClearStatus.Cleared) != 0 &&
 						   (resultData.clearStatus & ClearStatus.NoDamege) != 0 && (resultData.clearStatus & ClearStatus.ClearTargetTime) != 0;
 
 		if (VideoAdvertisement.IsRewardVideoReady()) {
 			// VIDEOAD is a countdown: the offer appears only when it is zero or less, then resets
 			// to 0 to 4, so up to four further eligible results skip it.
 			int value = PlayerPrefs.GetInt("VIDEOAD", 0);
-			if (value <= 0 && condition) {
+			if (value <= 0 && allStarsCleared) {
 				// ON
 				UIManager.instance.HideOverlay();
 				var args = new VideoAdUIController.VideoAdUIArgument();

@@ -42,27 +42,27 @@ public class SharingUIComponent : MonoBehaviour, IOverlayUIContorller {
 	void UpdateView() {
 		// A difficulty outside the three cases leaves both texts empty.
 		var difficulty = DifficultyHelper.GetDifficulty(this.args.data.stage_id);
-		string displayDifficulty = string.Empty;
+		string displayMessage = string.Empty;
 		postMessage = string.Empty;
 		string timeStr = string.Empty;
 		switch (difficulty) {
 		case Difficulty.Normal:
 			timeStr = GameUtils.toTimeFormat3(TotalTimeStore.instance.normalTotalTime);
-			displayDifficulty = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "Normal",timeStr);
+			displayMessage = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "Normal",timeStr);
 			postMessage = string.Format("傭兵王{0}モードクリア！ Time: {1} #傭兵王", "Normal", timeStr);
 			break;
 		case Difficulty.Hard:
 			timeStr = GameUtils.toTimeFormat3(TotalTimeStore.instance.hardTotalTime);
-			displayDifficulty = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "Hard",timeStr);
+			displayMessage = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "Hard",timeStr);
 			postMessage = string.Format("傭兵王{0}モードクリア！ Time: {1} #傭兵王", "Hard", timeStr);
 			break;
 		case Difficulty.Ex:
 			timeStr = GameUtils.toTimeFormat3(TotalTimeStore.instance.exTotalTime);
-			displayDifficulty = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "ExStage",timeStr);
+			displayMessage = string.Format("{0}モードクリアおめでとう！！\n合計タイム: {1}", "ExStage",timeStr);
 			postMessage = string.Format("傭兵王{0}モードクリア！ Time: {1} #傭兵王", "ExStage", timeStr);
 			break;
 		}
-		this.messgae.text = displayDifficulty;
+		this.messgae.text = displayMessage;
 
 		twitter.gameObject.SetActive(NPBinding.Sharing.IsTwitterShareServiceAvailable());
 		facebook.gameObject.SetActive(NPBinding.Sharing.IsFBShareServiceAvailable());

@@ -25,14 +25,14 @@ public class StackList : List<int>
 	public StackList Copy()
 	{
 		//自分と同じリストを作成
-		StackList cardIndex2 = new StackList ();
+		StackList copy = new StackList ();
 
 		//forech文でリストの中を一つ一つコピーしていく。
 		foreach (int i in this) 
 		{
-			cardIndex2.Add (i);
+			copy.Add (i);
 		}	
-		return cardIndex2;
+		return copy;
 	}
 
 	public void Shuffle()

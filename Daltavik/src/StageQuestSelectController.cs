@@ -170,25 +170,25 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 		
 		questContent.transform.Children ().ForEach (a => Destroy (a.gameObject));
 		list.ForEach (_ => {
-			var stageObj = Instantiate(questPrefab);
-			stageObj.transform.SetParent(questContent.transform,false);
+			var questObj = Instantiate(questPrefab);
+			questObj.transform.SetParent(questContent.transform,false);
 			
-			stageObj.transform.FindChild("Name").GetComponent<Text>().text = _.name;
-			stageObj.transform.FindChild("Icon").GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Textures/" + _.image);
-			stageObj.transform.FindChild("BestTime").GetComponent<Text>().text = _.best_time.toTimeString();
-			stageObj.transform.FindChild("Time").GetComponent<Text>().text = _.target_time.toTimeString();
-			stageObj.transform.FindChild("NewIcon").GetComponent<Image>().enabled = _.is_new;
+			questObj.transform.FindChild("Name").GetComponent<Text>().text = _.name;
+			questObj.transform.FindChild("Icon").GetComponent<Image>().overrideSprite = Resources.Load<Sprite>("Textures/" + _.image);
+			questObj.transform.FindChild("BestTime").GetComponent<Text>().text = _.best_time.toTimeString();
+			questObj.transform.FindChild("Time").GetComponent<Text>().text = _.target_time.toTimeString();
+			questObj.transform.FindChild("NewIcon").GetComponent<Image>().enabled = _.is_new;
 			if(_.is_new){
 				_.is_new = false;
 				// The New mark is cleared in the database after being shown once.
 				DataService.instance.connection.InsertOrReplace(_);
 			}
 			// clear_status is a ClearStatus bit mask: each of the three bits enables its star.
-			stageObj.transform.FindChild ("Stars").Children () [0].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.Cleared) != 0;
-			stageObj.transform.FindChild ("Stars").Children () [1].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.NoDamege) != 0;
-			stageObj.transform.FindChild ("Stars").Children () [2].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.ClearTargetTime) != 0;
+			questObj.transform.FindChild ("Stars").Children () [0].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.Cleared) != 0;
+			questObj.transform.FindChild ("Stars").Children () [1].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.NoDamege) != 0;
+			questObj.transform.FindChild ("Stars").Children () [2].GetComponent<Toggle> ().interactable = (_.clear_status & (int)Daltavik.Database.Schema.ClearStatus.ClearTargetTime) != 0;
 			
-			stageObj.GetComponent<Button>().onClick.AddListener(()=>{
+			questObj.GetComponent<Button>().onClick.AddListener(()=>{
 				SoundManager.instance.PlaySE(SoundManager.SEData.Decide, 0);
 				var gameDataManager = GameObject.FindGameObjectWithTag("GameDataManager").GetComponent<GameDataManager>(); 
 				gameDataManager.quest = _;

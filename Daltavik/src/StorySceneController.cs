@@ -102,14 +102,14 @@ public class StorySceneController : MonoBehaviour
             index++;
 
             //写真をキャッシュしに行く
-            datas.ForEach(tmp =>
+            datas.ForEach(spriteName =>
             {
                 // Names are trimmed before use, so a blank or repeated name is loaded only once.
-                if (!string.IsNullOrEmpty(tmp) && !resMap.ContainsKey(tmp.Trim()))
+                if (!string.IsNullOrEmpty(spriteName) && !resMap.ContainsKey(spriteName.Trim()))
                 {
-                    var res = Resources.Load<Sprite>("Textures/Story/" + tmp.Trim());
+                    var res = Resources.Load<Sprite>("Textures/Story/" + spriteName.Trim());
                     // A name that fails to load is still stored, as null.
-                    resMap.Add(tmp.Trim(), res);
+                    resMap.Add(spriteName.Trim(), res);
                 }
             });
             // Runs straight on to the next line without waiting for input.

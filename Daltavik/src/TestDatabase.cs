@@ -10,17 +10,17 @@ public class TestDatabase : MonoBehaviour
 	void OnGUI() {
 
 		if( GUI.Button(new Rect(0,100,200,60),"Test Get Card") ) {
-			Dictionary<string,int> datam = new Dictionary<string, int>();
+			Dictionary<string,int> countByPrefab = new Dictionary<string, int>();
 			// Draws 10000 cards to log how often each unit prefab comes up.
 			for(int i=0;i<10000;i++){
 				GameUtils.GetCardData data = GameUtils.GetCardByRandom(3);
-				if(!datam.ContainsKey(data.unit.prefab)) {
-					datam[data.unit.prefab] =0;
+				if(!countByPrefab.ContainsKey(data.unit.prefab)) {
+					countByPrefab[data.unit.prefab] =0;
 				}
-				datam[data.unit.prefab] += 1;
+				countByPrefab[data.unit.prefab] += 1;
 			}
 
-			foreach(KeyValuePair<string,int> data in datam) {
+			foreach(KeyValuePair<string,int> data in countByPrefab) {
 				Debug.Log(data.Key + ":" + data.Value);
 			}
 		}

@@ -9,14 +9,14 @@ public class TitleDifficultyButton : MonoBehaviour {
 	public StageQuestSelectController.StageQuestArguments stageInfo;
 
 	void Start () {
-		var stageCount = DataService.instance.connection.Table<Daltavik.Database.Schema.MstStage> ()
+		var startStages = DataService.instance.connection.Table<Daltavik.Database.Schema.MstStage> ()
 			.Where (_ => _.stage_id == stageInfo.startStageId && _.is_show);
 		
 		Button button = GetComponent<Button> ();
 		
 		button.onClick.RemoveAllListeners ();
 		// With no visible start stage the button gets the off image and no click handler.
-		if (stageCount.Count() == 0) {
+		if (startStages.Count() == 0) {
 			button.image.sprite = offImage;
 		} else {
 			button.onClick.AddListener(()=>{

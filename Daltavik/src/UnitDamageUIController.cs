@@ -8,7 +8,7 @@ public class UnitDamageUIController : MonoBehaviour
     private GameObject worldCanvas;
     public GameObject uiPrefab;
     public float yOffset;
-    Vector3 cv;
+    Vector3 canvasPosition;
     public float moveY = 0.5f;
     public Ease easeType = Ease.Linear;
     public Color healColor = Color.green;
@@ -22,15 +22,15 @@ public class UnitDamageUIController : MonoBehaviour
             return;
         }
 
-        cv = new Vector3();
+        canvasPosition = new Vector3();
     }
 
     /// <summary>
     /// Fractional damage is truncated toward zero before display.
     /// </summary>
-    void OnDamage(float data)
+    void OnDamage(float damage)
     {
-        StartCoroutine(this.StartOnDamage((int)data, Color.white));
+        StartCoroutine(this.StartOnDamage((int)damage, Color.white));
     }
     void OnHeal(float value)
     {
@@ -53,8 +53,8 @@ public class UnitDamageUIController : MonoBehaviour
         uiTextRectTransform.SetParent(this.worldCanvas.transform);
         uiTextRectTransform.localScale = new Vector3(1, 1, 1.0f);
         // World units are mapped to canvas units at 0.025 per unit, so a y of 1 becomes 40.
-        cv.Set(pos.x / 0.025f, (pos.y + yOffset) / 0.025f, 0);
-        uiTextRectTransform.localPosition = cv;
+        canvasPosition.Set(pos.x / 0.025f, (pos.y + yOffset) / 0.025f, 0);
+        uiTextRectTransform.localPosition = canvasPosition;
 
         var text = uiTextGameObject.GetComponent<Text>();
         text.text = damage.ToString();

@@ -57,21 +57,21 @@ public class UnitLifeComponent : MonoBehaviour {
 			// Each part is reduced by its own defense and floored at 0. Example: attack 10,
 			// defense 4, magic 5, magicDefense 8 gives 6 + 0 = 6 damage. Life is not clamped here,
 			// so it can go below zero.
-			var damage1 = Mathf.Clamp (attack - defense, 0, int.MaxValue);
-			var damage2 = Mathf.Clamp (magicAttack - magicDefense, 0, int.MaxValue);
-			life -= damage1 + damage2;
+			var normalDamage = Mathf.Clamp (attack - defense, 0, int.MaxValue);
+			var magicDamage = Mathf.Clamp (magicAttack - magicDefense, 0, int.MaxValue);
+			life -= normalDamage + magicDamage;
 
 			// The defense effect fires only for hits of 3 or more, even when defense absorbs
 			// everything.
 			if (defense > 0 && attack >= 3 && onDefense != null) {
-				onDefense.Invoke (DamageType.Normal, damage1);
+				onDefense.Invoke (DamageType.Normal, normalDamage);
 			}
 			if (magicDefense > 0 && magicAttack >= 3 && onDefense != null) {
-				onDefense.Invoke (DamageType.Magick, damage2);
+				onDefense.Invoke (DamageType.Magick, magicDamage);
 			}
 			data.nowLife = life;
 			if (enabled) {
-				SendMessage ("OnDamage", damage1 + damage2, SendMessageOptions.DontRequireReceiver);
+				SendMessage ("OnDamage", normalDamage + magicDamage, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

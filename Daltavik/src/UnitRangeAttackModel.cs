@@ -8,9 +8,9 @@ public class UnitRangeAttackModel : UnitAttackController.IUnitAttackController
     Transform thisTransform;
     GameObject effect;
 
-    public UnitRangeAttackModel(float offset, Transform transform, GameObject effect)
+    public UnitRangeAttackModel(float startRange, Transform transform, GameObject effect)
     {
-        this.startRange = offset;
+        this.startRange = startRange;
         this.thisTransform = transform;
         this.effect = effect;
     }
@@ -86,7 +86,7 @@ public class UnitRangeAttackModel : UnitAttackController.IUnitAttackController
 
     public bool EnableAttack()
     {
-        var containsFlag = false;
+        var canAttack = false;
         foreach (var target in this.targetList)
         {
             // An attack is possible only when a living target lies within startRange of this
@@ -96,13 +96,13 @@ public class UnitRangeAttackModel : UnitAttackController.IUnitAttackController
                 var lifeComponent = target.GetComponent<UnitLifeComponent>();
                 if (lifeComponent != null && lifeComponent.GetLife() > 0)
                 {
-                    containsFlag = true;
+                    canAttack = true;
                     break;
                 }
             }
         }
 
-        return containsFlag;
+        return canAttack;
     }
     public bool HasTarget()
     {

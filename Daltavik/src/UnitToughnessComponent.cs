@@ -5,7 +5,7 @@ public class UnitToughnessComponent : MonoBehaviour {
 
 	public float maxToughness;
 
-	private float _toughnes;
+	private float _toughness;
 
     public bool IsKnockBack;
 
@@ -19,12 +19,12 @@ public class UnitToughnessComponent : MonoBehaviour {
 	[HideInInspector]
 	public float toughness {
 		get {
-			return _toughnes;
+			return _toughness;
 		}
 		// Any drop below zero while enabled starts a knockback, and the knockback resets toughness
 		// to maxToughness.
 		set {
-			_toughnes = value;
+			_toughness = value;
 			if (value < 0 && enabled) {
 				StartCoroutine ("OnKnockBack");
 			}
@@ -57,6 +57,6 @@ public class UnitToughnessComponent : MonoBehaviour {
     }
 
 	void Awake () {
-		_toughnes = maxToughness;
+		_toughness = maxToughness;
 	}
 }

@@ -75,11 +75,11 @@ namespace Daltavik.Data
 			// Returns every cleared quest plus the first uncleared one, so only the next playable
 			// quest is unlocked.
 			var clearQuests = DataService.instance.connection.Table<MstQuest>().Where(_ => (_.clear_status > 0 && _.stage_id == stage.stage_id)).ToList();
-			var uncleardQuests= DataService.instance.connection.Query<MstQuest> ("SELECT * FROM m_quest WHERE clear_status == 0 AND stage_id = ?", stage.stage_id);
+			var unclearedQuests= DataService.instance.connection.Query<MstQuest> ("SELECT * FROM m_quest WHERE clear_status == 0 AND stage_id = ?", stage.stage_id);
 
-			if (uncleardQuests.Count > 0) {
+			if (unclearedQuests.Count > 0) {
 				// The lowest uncleared quest is the next one, whatever order the rows come back in.
-				clearQuests.Add (uncleardQuests.OrderBy (_ => _.quest_id).First ());
+				clearQuests.Add (unclearedQuests.OrderBy (_ => _.quest_id).First ());
 			}
 			return clearQuests;
 		}

@@ -10,14 +10,14 @@ namespace Daltavik.Tests
 		/// <summary>
 		/// The score is sent only when signed in to Lobi.
 		/// </summary>
-		public void OnClickSendScore(string name){
+		public void OnClickSendScore(string rankingId){
 			//LobiでのログインチェックはLobiアプリ導入ユーザ限定
 			if(LobiCoreBridge.IsSignedIn ()){
 				//ゲームの処理
 				int intScore = int.Parse(input.text); //最後に取った得点
 
 				//取得した得点を暗号化してlobiに送信する場合
-				LobiRankingAPIBridge.SendRanking(gameObject.name,"OnFinishApi" , name, intScore);
+				LobiRankingAPIBridge.SendRanking(gameObject.name,"OnFinishApi" , rankingId, intScore);
 			}
 			else{
 				//未ログイン時の処理
