@@ -35,8 +35,7 @@ public class BaseCampLevelUpComponent : MonoBehaviour {
 		coin.coin.Subscribe(a => {
 			if (levelUpDataList.Count > level) {
 				var data = levelUpDataList[level];
-				bool enabled = a >= data.cost;
-				LevelUpButton.interactable = enabled;
+				LevelUpButton.interactable = a >= data.cost;
 			}
 		});
 		UpdateText();

@@ -22,9 +22,7 @@ public class DataService
 
     public DataService(string databaseName)
     {
-        var dbPath = string.Empty;
-
-        dbPath = Path.Combine(GetAndroidFileDir(), databaseName);
+        var dbPath = Path.Combine(GetAndroidFileDir(), databaseName);
 
         // マスターDB更新チェック
         if (!File.Exists(dbPath))
@@ -36,15 +34,13 @@ public class DataService
             // Busy-waits on the main thread until the jar read finishes; the constructor blocks
             // for the whole copy.
             while (!wwwMasterDataDB.isDone) { }
-            dbPath = Path.Combine(GetAndroidFileDir(), databaseName);
             File.WriteAllBytes(dbPath, wwwMasterDataDB.bytes);
         }
 
-        var fullPath = dbPath;
-        _connection = new SQLite4Unity3d.SQLiteConnection(fullPath, 
+        _connection = new SQLiteConnection(dbPath, 
             SQLiteOpenFlags.Create |
             SQLiteOpenFlags.ReadWrite, false);
-        filePath = fullPath;
+        filePath = dbPath;
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ public class EnemyTestSpawnController : MonoBehaviour {
 		GameObject enemy = Instantiate (prefabs);
 		enemy.transform.position = transform.position;
 		enemy.GetComponent<UnitMoveController> ().direction = new Vector3 (-1f, 0f, 0f);
-		enemy.transform.localScale = new Vector3 (1f, 1f, 1f);
+		enemy.transform.localScale = Vector3.one;
 		enemy.layer = LayerMask.NameToLayer("EnemyUnit");
 		enemy.transform.FindChild ("AttackRange").gameObject.layer = LayerMask.NameToLayer ("EnemyAttackRange");
 		enemy.tag = "Enemy";

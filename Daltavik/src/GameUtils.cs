@@ -139,9 +139,7 @@ public class GameUtils {
                     {
                         var result = new GetCardData();
 
-                        var num = query.ElementAt(ii).num;
-
-                        result.num = num;
+                        result.num = query.ElementAt(ii).num;
 
                         result.unit = DataService.instance.connection.Find<MstUnit>(query.ElementAt(ii).unit_id);
 

@@ -45,8 +45,7 @@ public class PlayerCardDataModel {
 	//デッキデータを呼び出す
 	public static IEnumerable<TblUserDeck> GetDeck(int index) {
 		// The query is lazy and runs each time it is enumerated.
-		TableQuery<TblUserDeck> a = DataService.instance.connection.Table<TblUserDeck>().Where(v => v.deck_id == index);
-		return a;
+		return DataService.instance.connection.Table<TblUserDeck>().Where(v => v.deck_id == index);
 	}
 
 	//初回起動時にデッキデータを作成する

@@ -198,8 +198,7 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 
 		// クリア時に引くカード
 		if (getQuestClearCard) {
-			GameUtils.GetCardData getData;
-			getData = GameUtils.GetCardByRandom(resultData.quest.quest_clear_get_card_data_id);
+			GameUtils.GetCardData getData = GameUtils.GetCardByRandom(resultData.quest.quest_clear_get_card_data_id);
 
 			var dataCard = GetCardUIComponent.GetCardData.CreateGetCardDataAndSave(getData, "クリア報酬！", () => OnBackGetCard());
 			queue.Enqueue(dataCard);
@@ -207,8 +206,7 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 
 		// 時間目標クリア時のカード
 		if (getTargetTimeClearCard) {
-			GameUtils.GetCardData getData;
-			getData = GameUtils.GetCardByRandom(resultData.quest.clear_target_time_get_card_data_id);
+			GameUtils.GetCardData getData = GameUtils.GetCardByRandom(resultData.quest.clear_target_time_get_card_data_id);
 			var dataCard = GetCardUIComponent.GetCardData.CreateGetCardDataAndSave(getData, "★★★クリア報酬！", () => OnBackGetCard());
 			queue.Enqueue(dataCard);
 		}
@@ -229,8 +227,6 @@ public class ResultUIComponent : MonoBehaviour, IUIPageController {
 			manager.storyFile = resultData.quest.lose_story;
 			manager.moveType = Daltavik.Story.MoveType.Title;
 			sceneName = "Story";
-		} else {
-			sceneName = "Title";
 		}
 		SceneManager.LoadScene(sceneName);
 	}

@@ -37,19 +37,17 @@ public class StackList : List<int>
 
 	public void Shuffle()
 	{
-		int num = 0;
 		int max = Count;
 		StackList list = this.Copy ();
 
 		Clear ();
 
-		for (; num < max; ++num) 
+		for (int i = 0; i < max; ++i) 
 		{
 			// Draws without replacement from a copy, so the result holds the same items in a
 			// uniformly random order.
 			int r = UnityEngine.Random.Range (0, list.Count);
-			int val = list [r];
-			Add (val);
+			Add (list [r]);
 			list.RemoveAt(r);
 		}
 	}

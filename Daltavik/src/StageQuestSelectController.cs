@@ -69,11 +69,9 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 				_.is_new = false;
 				DataService.instance.connection.Update(_);
 			}
-			// Copied for the click closure so each button opens its own stage's quests.
-			var d = _;
 			stageObj.GetComponent<Button>().onClick.AddListener(()=>{
 				SoundManager.instance.PlaySE(SoundManager.SEData.Decide, 0);
-				ShowQuestSelect( StageQuestDataModel.GetQuests(d));
+				ShowQuestSelect( StageQuestDataModel.GetQuests(_));
 			});
 		});
 
@@ -168,7 +166,7 @@ public class StageQuestSelectController : MonoBehaviour,IUIPageController {
 	/// </summary>
 	void ShowQuestSelect(List<Daltavik.Database.Schema.MstQuest> list){
 		
-		questContent.transform.Children ().ForEach (a => Destroy (a.gameObject));
+		questContent.transform.Children ().ForEach (a => Destroy (a));
 		list.ForEach (_ => {
 			var questObj = Instantiate(questPrefab);
 			questObj.transform.SetParent(questContent.transform,false);

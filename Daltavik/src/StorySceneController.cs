@@ -77,7 +77,7 @@ public class StorySceneController : MonoBehaviour
         var gdm = GameObject.FindObjectOfType<GameDataManager>();
         if (gdm != null && !string.IsNullOrEmpty(gdm.storyFile))
         {
-            fp = GameObject.FindObjectOfType<GameDataManager>().storyFile;
+            fp = gdm.storyFile;
         }
         else {
             fp = filePath;
@@ -226,10 +226,7 @@ public class StorySceneController : MonoBehaviour
             System.Action onComplete = () =>
             {
                 c.a = 1;
-                image.Select((v, i) => new { v, i })
-                .ToList().ForEach(a => {
-                    a.v.color = c;
-                });
+                image.ToList().ForEach(a => a.color = c);
                 // Reaching the end moves the script on; a tap that disposes the stream first also
                 // runs Finally, so it skips to the end state.
                 Next();
@@ -257,10 +254,7 @@ public class StorySceneController : MonoBehaviour
             System.Action onComplete = () =>
             {
                 c.a = 0;
-                image.Select((v, i) => new { v, i })
-                .ToList().ForEach(a => {
-                    a.v.color = c;
-                });
+                image.ToList().ForEach(a => a.color = c);
                 Next();
             };
             if (end == 0)

@@ -242,7 +242,7 @@ public class UIManager : MonoBehaviour
         if (overlay)
         {
             overlay.GetComponent<IOverlayUIContorller>().Hide();
-            overlay.gameObject.SetActive(false);
+            overlay.SetActive(false);
             overlay = null;
 
             if (overlayStack.Count != 0)

@@ -125,13 +125,13 @@ public class UnitAttackController : MonoBehaviour {
 						SoundManager.instance.PlaySE (se, soundChannel);
 					} else {
 						switch (attackType) {
-						case UnitAttackController.AttackType.Heal:
+						case AttackType.Heal:
 							SoundManager.instance.PlaySE (SoundManager.SEData.Heal, 1);
 							break;
-						case UnitAttackController.AttackType.Range:
+						case AttackType.Range:
 							SoundManager.instance.PlaySE (SoundManager.SEData.Fire, 2);
 							break;
-						case UnitAttackController.AttackType.Single:
+						case AttackType.Single:
 							SoundManager.instance.PlaySE (SoundManager.SEData.Hit, 3);
 							break;
 

@@ -51,7 +51,7 @@ public class UnitDamageUIController : MonoBehaviour
 
         var pos = transform.position;
         uiTextRectTransform.SetParent(this.worldCanvas.transform);
-        uiTextRectTransform.localScale = new Vector3(1, 1, 1.0f);
+        uiTextRectTransform.localScale = Vector3.one;
         // World units are mapped to canvas units at 0.025 per unit, so a y of 1 becomes 40.
         canvasPosition.Set(pos.x / 0.025f, (pos.y + yOffset) / 0.025f, 0);
         uiTextRectTransform.localPosition = canvasPosition;

@@ -25,9 +25,8 @@ public class UnitLifeUIComponent : MonoBehaviour
         }
         uiTextGameObject = Instantiate(uiPrefab);
         uiText = uiTextGameObject.GetComponent<Text>();
-        life = this.GetComponent<UnitLifeComponent>();
         uiText.GetComponent<RectTransform>().SetParent(this.worldCanvas.transform);
-        uiTextGameObject.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        uiTextGameObject.GetComponent<RectTransform>().localScale = Vector3.one;
 
         this.thisTransform = this.transform;
     }

@@ -60,10 +60,8 @@ public class UnitSingleAttackModel : UnitAttackController.IUnitAttackController 
 		}
 
 
-		var nowTarget = target;
-		var targetLife = nowTarget.GetComponent<UnitLifeComponent> ();
+		var targetLife = target.GetComponent<UnitLifeComponent> ();
 		if (targetLife == null || targetLife.GetLife() <= 0) {
-			target = null;
 			target = targetCandidate;
 		}
 		// The nearer of the current target and the candidate wins; on a tie the current target is

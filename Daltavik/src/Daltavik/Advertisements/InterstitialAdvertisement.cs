@@ -68,8 +68,7 @@ namespace Daltavik.Advertisements
 				AdsManager.instance.ShowInterstitial();
 				// The upper bound is exclusive: with the defaults 1 and 4, 1 to 3 losses are
 				// skipped before the next ad.
-				int prefData = UnityEngine.Random.Range (minShowLoseAdvertisementCount, maxShowLoseAdvertisementCount);
-				PlayerPrefs.SetInt (LOSE_PREFS_KEY, prefData);
+				PlayerPrefs.SetInt (LOSE_PREFS_KEY, UnityEngine.Random.Range (minShowLoseAdvertisementCount, maxShowLoseAdvertisementCount));
 			}
 			else {
 				currentCount--;
