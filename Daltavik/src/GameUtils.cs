@@ -43,8 +43,8 @@ public class GameUtils {
     /// ユニットにパラメータを設定する
     /// </summary>
     /// <returns>The unit parameter.</returns>
-    /// <param name="g">The green component.</param>
-    /// <param name="p">P.</param>
+    /// <param name="g">The unit object.</param>
+    /// <param name="p">The level parameters.</param>
     public static GameObject SetUnitParameter(GameObject g, MstUnitLevelParameter p)
     {
         g.GetComponent<UnitAttackController>().attack = p.attack;
@@ -90,7 +90,7 @@ public class GameUtils {
     /// 指定したオフセットだけSortingOrderを変更するメソッド
     /// </summary>
     /// <returns>The unit order in layer.</returns>
-    /// <param name="g">The green component.</param>
+    /// <param name="g">The unit object.</param>
     /// <param name="offset">Offset.</param>
     public static GameObject SetUnitOrderInLayer(GameObject g, int offset) {
         SpriteRenderer[] srs = g.GetComponentsInChildren<SpriteRenderer>();
